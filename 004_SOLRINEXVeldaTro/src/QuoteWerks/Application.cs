@@ -38,4 +38,17 @@ namespace QuoteWerks {
     /// </summary>
     [System.Runtime.InteropServices.TypeIdentifierAttribute("a612fade-1457-11d8-862d-0002b387f5bc", "QuoteWerks.__Application_BeforeConvertDocumentEventHandler")]
     public delegate void __Application_BeforeConvertDocumentEventHandler([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OutAttribute()] ref short iDestinationType, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OutAttribute()] ref bool bCancel);
+
+    /// <summary>
+    /// iAction, iSource and iLayoutType are input only; bCancel can be set to stop the preview.
+    /// </summary>
+    [System.Runtime.InteropServices.TypeIdentifierAttribute("a612fade-1457-11d8-862d-0002b387f5bc", "QuoteWerks.__Application_BeforePreviewActionEventHandler")]
+    public delegate void __Application_BeforePreviewActionEventHandler([System.Runtime.InteropServices.InAttribute()] short iAction, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string sReference, [System.Runtime.InteropServices.InAttribute()] short iSource, [System.Runtime.InteropServices.InAttribute()] short iLayoutType, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)] string sLayoutFileName, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OutAttribute()] ref bool bCancel);
+
+    /// <summary>
+    /// The recipient lists, sender and subject are in/out references, so the handler's values are
+    /// used by the host when the e-mail is built.
+    /// </summary>
+    [System.Runtime.InteropServices.TypeIdentifierAttribute("a612fade-1457-11d8-862d-0002b387f5bc", "QuoteWerks.__Application_BeforeEmailRecipientSelectionEventHandler")]
+    public delegate void __Application_BeforeEmailRecipientSelectionEventHandler([System.Runtime.InteropServices.InAttribute()] short iRecipientType, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OutAttribute()] ref string sTOList, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OutAttribute()] ref string sFrom, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OutAttribute()] ref string sCCList, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OutAttribute()] ref string sBCCList, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OutAttribute()] ref string sSubject, [System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OutAttribute()] ref bool bSuppressQWAction);
 }
