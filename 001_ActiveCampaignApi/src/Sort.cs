@@ -1,0 +1,13 @@
+namespace ActiveCampaignApi
+{
+    /// <summary>
+    /// Sent as orders[Field]=sDirection.
+    /// </summary>
+    public class Sort
+    {
+        public string Field { get; set; }
+
+        // "ASC" or "DESC"
+        public string sDirection { get; set; }
+    }
+}
