@@ -27,6 +27,7 @@ namespace CrmServer
         {
             Port = port;
             JObject seed = JObject.Parse(File.ReadAllText(seedFile));
+            _apis.Add(new ActiveCampaignApi(seed["activecampaign"]));
             _listener.Prefixes.Add(Url + "/");
         }
 
