@@ -27,6 +27,7 @@ namespace CrmServer
         {
             Port = port;
             JObject seed = JObject.Parse(File.ReadAllText(seedFile));
+            _apis.Add(new OdooApi(seed["odoo"]));
             _listener.Prefixes.Add(Url + "/");
         }
 
