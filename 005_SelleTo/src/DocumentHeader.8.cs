@@ -63,6 +63,11 @@ namespace SelleTo
         /// </summary>
         public int Version { get => int.Parse(_QWApp.DocFunctions.GetDocumentHeaderValue("Version")); set => _QWApp.DocFunctions.SetDocumentHeaderValue("Version", value.ToString(), false); }
         public string VideoURLData { get => _QWApp.DocFunctions.GetDocumentHeaderValue("VideoURLData"); set => _QWApp.DocFunctions.SetDocumentHeaderValue("VideoURLData", value, false); }
+        /// <summary>
+        /// Culture-dependent parsing, the same as SubTotal.
+        /// </summary>
+        public double TotalCost { get => double.Parse(_QWApp.DocFunctions.GetDocumentHeaderValue("TotalCost")); set => _QWApp.DocFunctions.SetDocumentHeaderValue("TotalCost", value.ToString(), false); }
+        public string ProfitMargin { get => _QWApp.DocFunctions.GetDocumentHeaderValue("ProfitMargin"); set => _QWApp.DocFunctions.SetDocumentHeaderValue("ProfitMargin", value, false); }
 
         /// <summary>
         /// Read-only. The value comes from expanding a macro, not from a named header field, so

@@ -172,6 +172,14 @@ namespace SelleTo
             return RemoteLicenses.Find(rl => rl.QWRemoteLicense == QWRemoteLicense);
         }
 
+        /// <summary>
+        /// Deletes the stored installation settings; the next Installation built rebuilds them.
+        /// </summary>
+        internal void RemoveInstallation()
+        {
+            _QWApp.SystemSettingDelete(_ProductName, "Installation");
+        }
+
         internal string InstallationPath { get; set; }
         
         internal string UniqueID { get; set; }
@@ -225,7 +233,7 @@ namespace SelleTo
             }
         }
 
-        private void RefreshInstallation()
+        internal void RefreshInstallation()
         {
             try
             {
