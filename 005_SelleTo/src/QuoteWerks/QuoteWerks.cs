@@ -3,12 +3,10 @@ using System.Runtime.InteropServices;
 namespace QuoteWerks
 {
     /// <summary>
-    /// Local copy of a COM enum, matched to the host library by these identifiers, so the GUID and
-    /// type name must stay exact.
+    /// Local copy of a COM enum of the host library, with its GUID.
     /// </summary>
     [
        Guid("7AE0CC23-1466-11D8-862D-0002B387F5BC"),
-       TypeIdentifier("a612fade-1457-11d8-862d-0002b387f5bc", "QuoteWerks.qwLineTypeConstants")
     ]
     public enum qwLineTypeConstants
     {
@@ -24,7 +22,6 @@ namespace QuoteWerks
 
     [
        Guid("7AE0CC24-1466-11D8-862D-0002B387F5BC"),
-       TypeIdentifier("a612fade-1457-11d8-862d-0002b387f5bc", "QuoteWerks.qwLineAttributeConstants")
     ]
     public enum qwLineAttributeConstants
     {
