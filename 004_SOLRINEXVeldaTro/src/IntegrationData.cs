@@ -1,4 +1,4 @@
-using CRMManager;
+using static SOLRINEX.CRMManager.CRMManager;
 using System.IO;
 using System.Xml;
 
