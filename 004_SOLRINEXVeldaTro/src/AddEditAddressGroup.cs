@@ -9,6 +9,7 @@ using SelleTo;
 
 namespace SOLRINEX.VeldaTro
 {
+    using CRMManager = SOLRINEX.CRMManager.CRMManager;
     public partial class AddEditAddressGroup : Form
     {
 
@@ -28,6 +29,7 @@ namespace SOLRINEX.VeldaTro
         public AddressGroup AddressGroup;
         public bool AddressGroupAdded;
         private static CancellationTokenSource cancellationTokenSource;
+        private AddressGroups _AddressGroups;
 
         public AddEditAddressGroup(QuoteWerks.Application QWApp, CRMManager cRMManager, AddressGroups addressGroups)
         {

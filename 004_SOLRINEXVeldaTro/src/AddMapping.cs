@@ -9,6 +9,7 @@ using SOLRINEX.VeldaTro.App_LocalResources;
 
 namespace SOLRINEX.VeldaTro
 {
+    using CRMManager = SOLRINEX.CRMManager.CRMManager;
     /// <summary>
     /// This dialog builds one Mapping between a QuoteWerks document field and a CRM field for a
     /// chosen action. The caller reads mapping and MappingAdded after the dialog closes.

@@ -11,6 +11,7 @@ using SOLRINEX.VeldaTro;
 
 namespace SOLRINEX.VeldaTro
 {
+    using CRMManager = SOLRINEX.CRMManager.CRMManager;
     public partial class AddUpdateActivity : Form
     {
         string _ProductName;
@@ -76,6 +77,8 @@ namespace SOLRINEX.VeldaTro
         private int _DefaultTaskDays;
 
         UserSettings us;
+
+        SelleTo.DocumentHeader _dh;
 
         /// <summary>
         /// Static, so every instance of this dialog shares one source, and each constructor

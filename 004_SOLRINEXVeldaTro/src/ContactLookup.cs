@@ -14,6 +14,7 @@ using static System.Convert;
 
 namespace SOLRINEX.VeldaTro
 {
+    using CRMManager = SOLRINEX.CRMManager.CRMManager;
     public partial class ContactLookup : Form
     {
         #region VariableDeclarations
@@ -54,6 +55,9 @@ namespace SOLRINEX.VeldaTro
         /// btnClose_Click cancels and disposes whichever source is current.
         /// </summary>
         private static CancellationTokenSource cancellationTokenSource;
+        private SelleTo.DocumentHeader _dh;
+        private VeldaTroSettings Settings;
+        private QuoteWerksAddress _QuoteWerksAddress;
 
         #endregion VariableDeclarations
 
@@ -126,7 +130,7 @@ namespace SOLRINEX.VeldaTro
                         }
                     default:
                         {
-                            if (us.LastSearch == LookupType.Person)
+                            if (us.LastSearch == LookupType.Contact)
                             { rbPerson.Checked = true; }
                             else
                             { rbOrganization.Checked = true; }
@@ -273,7 +277,7 @@ namespace SOLRINEX.VeldaTro
         {
             if (rbOrganization.Checked)
             {
-                lookupType = LookupType.Organization;
+                lookupType = LookupType.Company;
                 // The search text is swapped only if it still holds the preset for the other mode,
                 // so text the user typed is kept.
                 if (txtSearchField.Text == PreviousContact)
@@ -290,7 +294,7 @@ namespace SOLRINEX.VeldaTro
         {
             if (rbPerson.Checked)
             {
-                lookupType = LookupType.Person;
+                lookupType = LookupType.Contact;
 
                 if (txtSearchField.Text == PreviousCompany)
                 { txtSearchField.Text = PreviousContact; }
@@ -307,11 +311,11 @@ namespace SOLRINEX.VeldaTro
             UserSettings tgSettings = new UserSettings(_QWApp, _crmManager.CRMName);
             // LastSearch is stored only when the default search is Last. The constructor's default
             // branch reads it back to choose Person or Organization.
-            if (tgSettings.DefaultSearch == DefaultSearch.Last)
+            if (tgSettings.DefaultSearch == DefaultSearch.LastSearch)
             {
                 tgSettings.LastSearch = rbOrganization.Checked
-                    ? LookupType.Organization
-                    : LookupType.Person;
+                    ? LookupType.Company
+                    : LookupType.Contact;
 
                 tgSettings.Save();
             }
@@ -1113,16 +1117,16 @@ namespace SOLRINEX.VeldaTro
                     // and throws, so the rows after it are not written.
                     switch (Row["DataType"])
                     {
-                        case qwType.QW_STRING:
+                        case qwType.qwText:
                             {
                                 string QWField = Row["QuoteWerksField"].ToString();
                                 // A name starting with "***" is a per-section field, and the
-                                // prefix is replaced by the ContactType name. For example,
-                                // "***Name" becomes "cntSoldToName" for Sold To. A field name
+                                // prefix is replaced by the ContactType name without its "cnt".
+                                // For example, "***Name" becomes "SoldToName" for Sold To. A field name
                                 // shorter than three characters makes Substring throw. Decimal and
                                 // date fields never get this prefix handling.
                                 if (QWField.Substring(0, 3) == "***")
-                                { QWField = contactType.ToString() + QWField.Substring(3); }
+                                { QWField = contactType.ToString().Substring(3) + QWField.Substring(3); }
                                 // The mapping names this field AlternateCurrency, but it is
                                 // written to the header as AlternateCurrencyIdentifier.
                                 if (QWField == "AlternateCurrency")
@@ -1130,12 +1134,12 @@ namespace SOLRINEX.VeldaTro
                                 _QWApp.DocFunctions.SetDocumentHeaderValue(QWField, Row["StringValue"], true);
                                 break;
                             }
-                        case qwType.QW_DECIMAL:
+                        case qwType.qwNumber:
                             {
                                 _QWApp.DocFunctions.SetDocumentHeaderValue(Row["QuoteWerksField"].ToString(), Row["DecimalValue"], true);
                                 break;
                             }
-                        case qwType.QW_DATE:
+                        case qwType.qwDate:
                             {
                                 _QWApp.DocFunctions.SetDocumentHeaderValue(Row["QuoteWerksField"].ToString(), Row["DateValue"], true);
                                 break;
@@ -1154,10 +1158,10 @@ namespace SOLRINEX.VeldaTro
         {
             if (Action == "RetrieveAddress")
             { return true; }
-            // Every action other than "RetrieveAddress" must carry the ContactType name from its
-            // ninth character on, such as cntShipTo, to match that section's button. An action
+            // Every action other than "RetrieveAddress" must carry the ContactType name without its
+            // "cnt" from its ninth character on, such as ShipTo, to match that section's button. An action
             // shorter than eight characters makes Substring throw, which ends the whole update.
-            if (Action.Substring(8) == contactType.ToString())
+            if (Action.Substring(8) == contactType.ToString().Substring(3))
             { return true; }
 
             return false;

@@ -8,6 +8,7 @@ using SelleTo;
 
 namespace SOLRINEX.VeldaTro
 {
+	using CRMManager = SOLRINEX.CRMManager.CRMManager;
 	public partial class DataLinkMapping : Form
 	{
 		private QuoteWerks.Application _QWApp;
@@ -21,6 +22,7 @@ namespace SOLRINEX.VeldaTro
 		private Label lblDataMappings;
 		private Button btnAdd;
 		private Button btnDelete;
+		private DataLink _dlm;
 
 		public bool DataLinkUpdated
 		{

@@ -11,6 +11,7 @@ using System.Resources;
 
 namespace SOLRINEX.VeldaTro
 {
+    using CRMManager = SOLRINEX.CRMManager.CRMManager;
     public partial class IntegrationManager : Form
     {
 
@@ -25,6 +26,50 @@ namespace SOLRINEX.VeldaTro
         private CRMManager _CRMManager;
         private Boolean _UpdateCRMOnAutoSave;
         private UIManager uIManager;
+        private VeldaTroSettings _settings;
+        private SelleTo.LicenseController _LicenseController;
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Attaches to the running QuoteWerks and answers its events. Without QuoteWerks the user
+        /// is told and the program ends. While no CRM is chosen, the settings open first (without
+        /// a CRM manager), so Load can connect to the CRM they name.
+        /// </summary>
+        public IntegrationManager()
+        {
+            InitializeComponent();
+            this._ProductName = SOLRINEX.VeldaTro.App_LocalResources.LocalResources.txtAppName;
+            this.rm = SOLRINEX.VeldaTro.App_LocalResources.LocalResources.ResourceManager;
+            this.uIManager = new UIManager("IntegrationManager");
+            this._QWApp = QWHelpers.ConnectToQuoteWerks();
+            if (this._QWApp == null)
+            {
+                MessageController.ShowMessage(rm.GetString("txtQuoteWerksNotRunning"), System.Drawing.SystemIcons.Error, this._ProductName);
+                ExitCleanly(false);
+            }
+            this.DebugMode = AppDebug.DebugMode(this._QWApp, this._ProductName);
+            this.UserHasMasterRights = this._QWApp.Users.UserHasMasterRights(this._QWApp.Users.LoggedInUser);
+            this._settings = new VeldaTroSettings(this._QWApp);
+
+            this._QWApp.AfterAppExit += QWApp_AfterAppExit;
+            this._QWApp.AfterSaveDocumentEx += QWApp_AfterSaveDocumentEx;
+            this._QWApp.AfterOpenDocument += QWApp_AfterOpenDocument;
+            this._QWApp.BeforeContactSelection += QWApp_BeforeContactSelection;
+            this._QWApp.BeforePreviewAction += QWApp_BeforePreviewAction;
+            this._QWApp.BeforeEmailRecipientSelection += QWApp_BeforeEmailRecipientSelection;
+            this._QWApp.BeforeConvertDocument += QWApp_BeforeConvertDocument;
+            this._QWApp.AfterConvertDocument += QWApp_AfterConvertDocument;
+
+            if (this._settings.CRMName == "")
+            {
+                Settings settings = new Settings(this._QWApp, null);
+                SelleTo.QWWindowPosition qwwp = new SelleTo.QWWindowPosition(this._QWApp, settings);
+                this._settings = new VeldaTroSettings(this._QWApp);
+            }
+        }
 
         #endregion
 
@@ -121,13 +166,13 @@ namespace SOLRINEX.VeldaTro
                 // The licence controller is built only after the connection loop, because it takes
                 // the user list from the connected CRM.
                 this._LicenseController = new SelleTo.LicenseController(this._QWApp, this._CRMManager.CRMUsers, this._ProductName);
-                if (this._LicenseController.LicenseStatus != SelleTo.LicenseController.eLicenseStatus.Valid)
+                if (this._LicenseController.LicenseStatus != SelleTo.LicenseController.eLicenseStatus.Green)
                 {
                     LicenseManager licenseManager = new LicenseManager(this._LicenseController, this._QWApp, UserHasMasterRights, this._CRMManager);
                     SelleTo.QWWindowPosition qwwp = new SelleTo.QWWindowPosition(this._QWApp, licenseManager, this, 25, 400);
                     // Only an Invalid status ends the session. Any other status that is not Valid
                     // leaves the licence manager shown and carries on.
-                    if (_LicenseController.LicenseStatus == SelleTo.LicenseController.eLicenseStatus.Invalid)
+                    if (_LicenseController.LicenseStatus == SelleTo.LicenseController.eLicenseStatus.Red)
                     {
                         SelleTo.MessageController.ShowMessage(rm.GetString("txtInvalidLicense"), System.Drawing.SystemIcons.Error, this._ProductName);
                         QWApp_AfterAppExit();
@@ -479,7 +524,7 @@ namespace SOLRINEX.VeldaTro
         /// </summary>
         public void QWApp_BeforeEmailRecipientSelection(short iRecipientType, ref string sTOList, ref string sFrom, ref string sCCList, ref string sBCCList, ref string sSubject, ref bool bSuppressQWAction)
         {
-            if (this._CRMManager.CRM == CRMManager.ConnectedCRM.PipeDrive)
+            if (this._CRMManager.CRM == CRMManager.ConnectedCRM.Pipedrive)
             {
                 DocumentHeader dh = new DocumentHeader(this._QWApp);
                 IntegrationData integrationData = new IntegrationData(dh.IntegrationData, this._CRMManager.CRM);

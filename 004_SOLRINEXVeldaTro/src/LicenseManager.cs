@@ -9,6 +9,7 @@ using System.Xml;
 
 namespace SOLRINEX.VeldaTro
 {
+  using CRMManager = SOLRINEX.CRMManager.CRMManager;
   internal partial class LicenseManager : Form
   {
     private string _ProductName;
@@ -25,6 +26,9 @@ namespace SOLRINEX.VeldaTro
     private bool _AllowPurchase;
     private UserSettings us;
     private UIManager uIManager;
+    private SelleTo.LicenseController _LicenseController;
+    private VeldaTroSettings _settings;
+    private SelleTo.Installation _installation;
 
     #region Constructor
     internal LicenseManager(SelleTo.LicenseController LicenseController, QuoteWerks.Application QWApp, bool UserHasMasterRights, CRMManager crmManager)
@@ -84,14 +88,14 @@ namespace SOLRINEX.VeldaTro
     {
       get
       {
-        string options = _QWApp.SystemSettingRead(ProductName, "EnableRemoteLicenses").ToLower();
+        string options = _QWApp.SystemSettingRead(_ProductName, "EnableRemoteLicenses").ToLower();
         // An empty value or anything other than "true" (case ignored) reads as false. The setter
         // writes "true" or "false".
         return (options == "" ? false : options == "true");
       }
       set
       {
-        _QWApp.SystemSettingWrite(ProductName, "EnableRemoteLicenses", value.ToString().ToLower());
+        _QWApp.SystemSettingWrite(_ProductName, "EnableRemoteLicenses", value.ToString().ToLower());
       }
     }
 
@@ -186,10 +190,11 @@ namespace SOLRINEX.VeldaTro
           }
         }
 
-        // Only Missing and Expired skip this block. Every other state fills in the fields and
+        // Only None and Invalid, where no licence key was read, skip this block. Every other
+        // state fills in the fields and
         // messages below.
-        if (_LicenseController.CurrentLicenseState() != SelleTo.LicenseController.eLicenseState.Missing
-         && _LicenseController.CurrentLicenseState() != SelleTo.LicenseController.eLicenseState.Expired)
+        if (_LicenseController.CurrentLicenseState() != SelleTo.LicenseController.eLicenseState.None
+         && _LicenseController.CurrentLicenseState() != SelleTo.LicenseController.eLicenseState.Invalid)
         {
           // The key is shown as six groups of five characters at offsets 0, 6, 12, 18, 24 and 30,
           // skipping one character between groups. LicenseKey must be at least 35 characters long
@@ -221,7 +226,7 @@ namespace SOLRINEX.VeldaTro
           {        
             btnRenew.Visible = !_ResellerSale;
 
-            if (_LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.ExpiredSubscription)
+            if (_LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.ExpiredSubsciption)
             {
               lblMessage.Text += "\r\n\r\nYour subscription has expired. You need to renew your license or uninstall the software.";
               txtExpiryDate.ForeColor = Color.White;
@@ -259,14 +264,14 @@ namespace SOLRINEX.VeldaTro
 
           if (_LicenseController.LicenseType == SelleTo.LicenseController.eLicenseType.Subscription)
           {
-            if (_LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.LicenseExceededOnGrace
-             || _LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.LicenseExceededOnFinalGrace)
+            if (_LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.LicenseCountTooLowGracePeriod
+             || _LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.LicenseCountTooLow)
             {
               btnUpdate.Visible = !_ResellerSale;
               lblMessage.Text += SOLRINEX.VeldaTro.App_LocalResources.LocalResources.ResourceManager.GetString("txtUpgradeRequired");
               lblMessage.Text += "\r\nYou need to purchase " + _LicenseController.LicensesToUpgrade.ToString() + " licenses be at the required license count for the time remaining on your current subscription.";
 
-              if (_LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.LicenseExceededOnGrace)
+              if (_LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.LicenseCountTooLowGracePeriod)
               {
                 lblMessage.Text += "\r\nYou have a 14 day grace period to either purchase the extra licenses required, or to reduce your license requirements";
               }
@@ -283,7 +288,7 @@ namespace SOLRINEX.VeldaTro
 
           // This check applies to any licence type. The hash mismatch below applies only to
           // subscriptions.
-          if (_LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.RemoteLicenseDiscrepancy)
+          if (_LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.RemoteLicenseRequired)
           {
             lblMessage.Text += "\r\n\r\nYou need a remote license because you have a remote pc or remote site QuoteWerks license.";
             lblMessage.Text += "\r\n\r\nPlease contact your administrator.";
@@ -292,7 +297,7 @@ namespace SOLRINEX.VeldaTro
             txtLicenseStatus.BackColor = Color.Red;
           }
 
-          if (_LicenseController.LicenseType == SelleTo.LicenseController.eLicenseType.Subscription && _LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.DedicatedLicenseHashMismatch)
+          if (_LicenseController.LicenseType == SelleTo.LicenseController.eLicenseType.Subscription && _LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.RemoteLicenseInvalid)
           {
             lblMessage.Text += "\r\n\r\nYour remote license doesn't match your QuoteWerks remote license.";
             lblMessage.Text += "\r\n\r\nPlease contact your administrator.";
@@ -303,7 +308,7 @@ namespace SOLRINEX.VeldaTro
 
           DisplayRemoteLicenses();
 
-          if (_LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.OK) _LicenseController.ResetAddUserDate();
+          if (_LicenseController.LicenseState == SelleTo.LicenseController.eLicenseState.Current) _LicenseController.ResetAddUserDate();
 
           this.Refresh();
         }
@@ -441,7 +446,7 @@ namespace SOLRINEX.VeldaTro
 
             LicenseDetails.Load(LicenseFileName);
 
-            if (_LicenseController.LoadLicense(LicenseDetails))
+            if (_LicenseController.LoadLicense(LicenseDetails, _installation))
             {
               // true is passed because every branch of LoadLicenseDetails enables this button only
               // for master-rights users.
@@ -555,11 +560,11 @@ namespace SOLRINEX.VeldaTro
         {
           DataRow row = _RemoteLicenses.NewRow();
 
-          row["RemoteLicenseKey"] = remote.RemoteLicenseKey;
+          row["RemoteLicenseKey"] = remote.QWRemoteLicense;
           row["RemoteUniqueID"] = remote.RemoteUniqueID;
           row["AppPrimaryLicenseReset"] = remote.AppPrimaryLicenseReset;
           row["AppRemoteLicense"] = remote.AppRemoteLicense;
-          row["AppLicenseDetails"] = remote.AppLicenseDetails;
+          row["AppLicenseDetails"] = remote.LicenseDetails;
 
           _RemoteLicenses.Rows.Add(row);
         }
@@ -649,7 +654,7 @@ namespace SOLRINEX.VeldaTro
         // The remote licence takes the primary licence's expiry date.
         XmlDocument remoteLicenceXML = remoteLicenseGenerator.Generate(_LicenseController.ExpiryDate);
 
-        SelleTo.RemoteLicense installedRemoteLicense = _installation.FindRemoteLicenseByKey(remoteLicenseKey);
+        SelleTo.RemoteLicense installedRemoteLicense = _installation.FindRemoteLicense(remoteLicenseKey);
 
         installedRemoteLicense.AppRemoteLicense = remoteLicenceXML.DocumentElement.SelectSingleNode("/SignedLicense/LicenseInfo/Key").InnerText;
         installedRemoteLicense.AppPrimaryLicenseReset = false;
@@ -658,7 +663,7 @@ namespace SOLRINEX.VeldaTro
         StringWriter sw2 = new StringWriter();
         XmlTextWriter xw = new XmlTextWriter(sw2) { Formatting = Formatting.Indented };
         remoteLicenceXML.WriteTo(xw);
-        installedRemoteLicense.AppLicenseDetails = sw2.ToString();
+        installedRemoteLicense.LicenseDetails = sw2.ToString();
 
         // Saved before the host settings are written, so a failure in the switch below leaves the
         // installation already updated.
@@ -666,7 +671,7 @@ namespace SOLRINEX.VeldaTro
 
         // The grid is not re-read from _installation, so its cells are updated by hand.
         dgvRemoteLicenses.SelectedRows[0].Cells["AppRemoteLicense"].Value = installedRemoteLicense.AppRemoteLicense;
-        dgvRemoteLicenses.SelectedRows[0].Cells["AppLicenseDetails"].Value = installedRemoteLicense.AppLicenseDetails;
+        dgvRemoteLicenses.SelectedRows[0].Cells["AppLicenseDetails"].Value = installedRemoteLicense.LicenseDetails;
 
         // The first character of the remote key decides where the details are also stored. E, L
         // and H write a user setting for the id from index 28 onward. D, K and G write a system
@@ -678,13 +683,13 @@ namespace SOLRINEX.VeldaTro
           case "L":
           case "H":
             string remoteId = remoteLicenseKey.Substring(28);
-            _QWApp.UserSettingWrite(remoteId, _ProductName, "AppRemoteLicense", installedRemoteLicense.AppLicenseDetails);
+            _QWApp.UserSettingWrite(remoteId, _ProductName, "RemoteLicense", installedRemoteLicense.LicenseDetails);
             break;
           case "D":
           case "K":
           case "G":
             string siteRemoteId = remoteLicenseKey.Substring(28);
-            _QWApp.SystemSettingWrite(_ProductName, "RemoteSiteLicense-" + siteRemoteId, installedRemoteLicense.AppLicenseDetails);
+            _QWApp.SystemSettingWrite(_ProductName, "RemoteSiteLicense-" + siteRemoteId, installedRemoteLicense.LicenseDetails);
             break;
         }
 
@@ -693,7 +698,7 @@ namespace SOLRINEX.VeldaTro
         SelleTo.MessageController.ShowMessage(remoteLicenceXML.DocumentElement.SelectSingleNode("/SignedLicense/LicenseInfo/LicenseType").InnerText + " License Created: \r\n" +
                                  "\r\nLicense Key:\r\n" + generatedRemoveLicenseKey +
                                  "\r\nExpiry Date:\r\n" + remoteLicenceXML.DocumentElement.SelectSingleNode("/SignedLicense/LicenseInfo/ExpiryDate").InnerText +
-                                 "\r\nFor QW Remote License:\r\n" + remoteLicenceXML.DocumentElement.SelectSingleNode("/SignedLicense/LicenseInfo/RemoteLicenseKey").InnerText,
+                                 "\r\nFor QW Remote License:\r\n" + remoteLicenceXML.DocumentElement.SelectSingleNode("/SignedLicense/LicenseInfo/QWRemoteLicense").InnerText,
           "New Remote License");
 
         SetRemoteLicenseColours();
@@ -713,7 +718,7 @@ namespace SOLRINEX.VeldaTro
       {
         string remoteLicenseKey = dgvRemoteLicenses.SelectedRows[0].Cells["RemoteLicenseKey"].Value.ToString();
 
-        SelleTo.RemoteLicense installedRemoteLicense = _installation.FindRemoteLicenseByKey(remoteLicenseKey);
+        SelleTo.RemoteLicense installedRemoteLicense = _installation.FindRemoteLicense(remoteLicenseKey);
 
         SaveFileDialog sd = new SaveFileDialog();
 
@@ -725,7 +730,7 @@ namespace SOLRINEX.VeldaTro
           StreamWriter f = new StreamWriter(sd.OpenFile());
 
           // WriteLine adds a line break after the XML.
-          f.WriteLine(installedRemoteLicense.AppLicenseDetails);
+          f.WriteLine(installedRemoteLicense.LicenseDetails);
 
           f.Dispose();
           f.Close();
@@ -746,7 +751,7 @@ namespace SOLRINEX.VeldaTro
       {
         string remoteLicenseKey = dgvRemoteLicenses.SelectedRows[0].Cells["RemoteLicenseKey"].Value.ToString();
 
-        _installation.RemoveLicense(_installation.FindRemoteLicenseByKey(remoteLicenseKey));
+        _installation.RemoveLicense(_installation.FindRemoteLicense(remoteLicenseKey));
 
         // Resetting the row to the placeholder makes the context menu offer Create again.
         dgvRemoteLicenses.SelectedRows[0].Cells["AppRemoteLicense"].Value = "Not Created";
@@ -817,7 +822,7 @@ namespace SOLRINEX.VeldaTro
         chkEnableRemoteLicenses.Visible = !chkEnableRemoteLicenses.Checked &&
                                            SelleTo.QWHelpers.IsMainInstallation(_QWApp) &&
                                            !SelleTo.QWHelpers.SubscriptionLicense(_QWApp) &&
-                                           _LicenseController.LicenseState != SelleTo.LicenseController.eLicenseState.Missing &&
+                                           _LicenseController.LicenseState != SelleTo.LicenseController.eLicenseState.None &&
                                            _LicenseController.QuoteWerksLicenses > 1;
       }
       catch (Exception exc)
@@ -882,18 +887,18 @@ namespace SOLRINEX.VeldaTro
       {
         string remoteLicenseKey = dgvRemoteLicenses.SelectedRows[0].Cells["RemoteLicenseKey"].Value.ToString();
 
-        SelleTo.RemoteLicense installedRemoteLicense = _installation.FindRemoteLicenseByKey(remoteLicenseKey);
+        SelleTo.RemoteLicense installedRemoteLicense = _installation.FindRemoteLicense(remoteLicenseKey);
 
         XmlDocument remoteLicenceXML = new XmlDocument();
         // View is hidden for "Not Created" rows, whose details are empty and would not parse.
-        remoteLicenceXML.LoadXml(installedRemoteLicense.AppLicenseDetails);
+        remoteLicenceXML.LoadXml(installedRemoteLicense.LicenseDetails);
 
         string generatedRemoveLicenseKey = remoteLicenceXML.DocumentElement.SelectSingleNode("/SignedLicense/LicenseInfo/Key").InnerText;
 
         SelleTo.MessageController.ShowMessage(remoteLicenceXML.DocumentElement.SelectSingleNode("/SignedLicense/LicenseInfo/LicenseType").InnerText + " License \r\n" +
                                  "\r\nLicense Key:\r\n" + generatedRemoveLicenseKey +
                                  "\r\nExpiry Date:\r\n" + remoteLicenceXML.DocumentElement.SelectSingleNode("/SignedLicense/LicenseInfo/ExpiryDate").InnerText +
-                                 "\r\nFor QW Remote License:\r\n" + remoteLicenceXML.DocumentElement.SelectSingleNode("/SignedLicense/LicenseInfo/RemoteLicenseKey").InnerText,
+                                 "\r\nFor QW Remote License:\r\n" + remoteLicenceXML.DocumentElement.SelectSingleNode("/SignedLicense/LicenseInfo/QWRemoteLicense").InnerText,
           "View Remote License");
       }
       catch (Exception exc)
@@ -925,7 +930,7 @@ namespace SOLRINEX.VeldaTro
       
       if (chkEnableRemoteLicenses.Checked)
       {
-        _LicenseController.Installation = new SelleTo.Installation(_QWApp, ProductName);
+        _LicenseController.Installation = new SelleTo.Installation(_QWApp, _ProductName);
         _installation = _LicenseController.Installation;
 
         if (_installation.HasRemoteLicenses)

@@ -27,6 +27,7 @@ namespace SOLRINEX.VeldaTro
         private DealValueSettingValue dealValueSettingValue;
         private DataTable _CompanyTab;
         private UIManager uIManager;
+        private VeldaTroSettings _settings;
 
 
         public Settings(QuoteWerks.Application QWApp,

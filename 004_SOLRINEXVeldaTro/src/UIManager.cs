@@ -12,6 +12,7 @@ using SOLRINEX.VeldaTro.App_LocalResources;
 
 namespace SOLRINEX.VeldaTro
 {
+	using CRMManager = SOLRINEX.CRMManager.CRMManager;
 	public class UIManager
 	{
 		#region "Private"

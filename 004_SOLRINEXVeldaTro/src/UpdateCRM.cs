@@ -14,6 +14,7 @@ using SOLRINEX.VeldaTro.App_LocalResources;
 
 namespace SOLRINEX.VeldaTro
 {
+    using CRMManager = SOLRINEX.CRMManager.CRMManager;
     public partial class UpdateCRM : Form
     {
         private string _ProductName = LocalResources.txtAppName;
@@ -57,6 +58,8 @@ namespace SOLRINEX.VeldaTro
         /// Static and shared by every instance of this form. Each constructor call replaces it.
         /// </summary>
         private static CancellationTokenSource cancellationTokenSource;
+        private DocumentHeader _dh;
+        private VeldaTroSettings _settings;
         private bool _ActivitiesInitialised = false;
         private IntegrationData _IntegrationData;
         private UIManager uIManager;
@@ -919,7 +922,7 @@ namespace SOLRINEX.VeldaTro
                         _dh.SoldToCMOppRecID = dealOpp.Id.ToString();
                         // For this CRM type the returned cc email is also stored in the quote's
                         // integration data.
-                        if (_crmManager.CRM == CRMManager.ConnectedCRM.PIPEDRIVE)
+                        if (_crmManager.CRM == CRMManager.ConnectedCRM.Pipedrive)
                         {
                             _IntegrationData.cc_email = dealOpp.cc_email;
                             _dh.IntegrationData = _IntegrationData.Value;
@@ -1027,7 +1030,7 @@ namespace SOLRINEX.VeldaTro
                     // Dates are sent as year/month/day with two-digit month and day. Strings have
                     // CRLF turned into LF. DateValue is always set on DATE rows that survive
                     // GetMappedFields, so the cast holds.
-                    if (crmValue.DataType == qwType.DATE)
+                    if (crmValue.DataType == qwType.qwDate)
                     {
                         DateTime dte = (DateTime)_MappedFields.Rows[i]["DateValue"];
                         crmValue.StringValue = dte.ToString("yyyy/MM/dd");
@@ -1039,10 +1042,10 @@ namespace SOLRINEX.VeldaTro
                     // stays consistent.
                     switch (crmValue.DataType)
                     {
-                        case qwType.CURRENCY:
+                        case qwType.qwNumber:
                             crmValue.DecimalValue = decimal.Parse(_MappedFields.Rows[i]["DecimalValue"].ToString());
                             break;
-                        case qwType.DATE:
+                        case qwType.qwDate:
                             crmValue.DateValue = DateTime.Parse(_MappedFields.Rows[i]["DateValue"].ToString());
                             break;
                         default:
@@ -1280,7 +1283,7 @@ namespace SOLRINEX.VeldaTro
                     row["DataType"] = (qwType)Enum.Parse(typeof(qwType), dr["DataType"].ToString());
                     switch ((qwType)row["DataType"])
                     {
-                        case qwType.STRING:
+                        case qwType.qwText:
                             string QWField = row["QuoteWerksField"].ToString();
                             // Substring(0, 5) requires field names of at least five characters.
                             // Names with this prefix are read as macros.
@@ -1306,7 +1309,7 @@ namespace SOLRINEX.VeldaTro
                                 row["DecimalValue"] = 0;
                             }
                             break;
-                        case qwType.CURRENCY:
+                        case qwType.qwNumber:
                             decimal currencyValue;
                             if (row["QuoteWerksField"].ToString() == "TotalCost")
                             {
@@ -1322,9 +1325,7 @@ namespace SOLRINEX.VeldaTro
                                 row["DecimalValue"] = currencyValue;
                             }
                             break;
-                        case qwType.BOOLEAN:
-                            break;
-                        case qwType.DATE:
+                        case qwType.qwDate:
                             DateTime dte;
                             if (DateTime.TryParse((string)_QWAPP.DocFunctions.GetDocumentHeaderValue(row["QuoteWerksField"].ToString()),out dte))
                             {
@@ -1336,8 +1337,7 @@ namespace SOLRINEX.VeldaTro
                             break;
 
                     }
-                    // Rows with an empty StringValue are dropped. BOOLEAN mappings never set one,
-                    // so they never appear.
+                    // Rows with an empty StringValue are dropped.
                     if (row["StringValue"].ToString() != "")
                         _MappedFields.Rows.Add(row);
                 }
@@ -1424,16 +1424,16 @@ namespace SOLRINEX.VeldaTro
         /// </summary>
         private string GetQuoteTotal()
         {
-            decimal value;
+            double value;
             switch (_settings.DealValueSetting)
             {
-                case DealValueSettingValue.SubTotal: 
+                case DealValueSettingValue.ExcludeTax: 
                     if (!chkAltCurrency.Checked)
                         value = _dh.SubTotal;
                     else
                         value = _dh.AlternateSubTotal;
                     break;
-                case DealValueSettingValue.GrandTotal:
+                case DealValueSettingValue.IncludeTax:
                     if(!chkAltCurrency.Checked)
                         value = _dh.GrandTotal;
                     else

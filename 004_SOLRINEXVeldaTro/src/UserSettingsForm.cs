@@ -11,6 +11,7 @@ using QuoteWerks;
 
 namespace SOLRINEX.VeldaTro
 {
+    using CRMManager = SOLRINEX.CRMManager.CRMManager;
     public partial class UserSettingsForm : Form
     {
         private QuoteWerks.Application _QWApp;

@@ -65,7 +65,8 @@ namespace SelleTo
         {
             Green,
             Orange,
-            Red
+            Red,
+            FullLicense
         };
 
         internal enum eLicenseType
