@@ -26,7 +26,7 @@ namespace ActiveCampaignApi
             String jsonFields = @"{""note"": { ";
             jsonFields += $"\"note\": {JsonConvert.ToString(acNote.Note)},";
             jsonFields += $"\"relid\": {acNote.Relid.ToString()},";
-            jsonFields += $"\"reltype\": \"Deal\" }}";
+            jsonFields += $"\"reltype\": \"Deal\" }} }}";
 
 
             var request = new RestRequest($"notes", Method.POST);

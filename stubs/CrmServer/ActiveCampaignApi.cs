@@ -266,9 +266,9 @@ namespace CrmServer
 
         private static string Now() => DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzz");
 
-        // Dates in a body stay the text that was sent.
+        // Dates in a body stay the text that was sent; a body that is not whole JSON is refused.
         private static JToken Parse(string body) =>
-            JsonConvert.DeserializeObject<JToken>(body, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
+            JToken.Load(new JsonTextReader(new System.IO.StringReader(body)) { DateParseHandling = DateParseHandling.None });
 
         private static Dictionary<string, string> Query(HttpListenerContext context)
         {
