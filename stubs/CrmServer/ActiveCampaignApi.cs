@@ -14,7 +14,8 @@ namespace CrmServer
     /// shapes from an in-memory store seeded from the "activecampaign" section of the seed (one
     /// array per resource, plus "apiTokens": token → user id). Only the seeded tokens are let in.
     /// Lists take offset/limit (20 by default, at most 100), orders[field], search, filters[...] and
-    /// plain field=value parameters; records are created, changed and deleted in the store.
+    /// plain field=value parameters; records are created, changed and deleted in the store. The
+    /// tokens in "tokensWithoutDeals" stand for a plan without deals: their deal resources answer 403.
     /// </summary>
     public class ActiveCampaignApi : IApi
     {
@@ -34,10 +35,12 @@ namespace CrmServer
 
         private readonly Dictionary<string, List<JObject>> _store = new Dictionary<string, List<JObject>>();
         private readonly JObject _tokens;
+        private readonly JArray _tokensWithoutDeals;
 
         public ActiveCampaignApi(JToken seed)
         {
             _tokens = (JObject)seed["apiTokens"] ?? new JObject();
+            _tokensWithoutDeals = (JArray)seed["tokensWithoutDeals"] ?? new JArray();
             foreach (string resource in Single.Keys)
                 _store[resource] = (seed[resource] as JArray ?? new JArray()).Cast<JObject>().Select(r => (JObject)Strings(r)).ToList();
         }
@@ -52,6 +55,8 @@ namespace CrmServer
                 return Answer(context, 403, new JObject { ["message"] = "You are not authorized to access this resource" });
 
             string[] parts = path.Substring(Root.Length).Trim('/').Split('/');
+            if (parts[0].StartsWith("deal") && _tokensWithoutDeals.Any(t => (string)t == token))
+                return Answer(context, 403, new JObject { ["message"] = "You are not authorized to access this resource" });
             if (!_store.ContainsKey(parts[0]) || parts.Length > 3)
                 return Answer(context, 404, new JObject { ["message"] = "No route found" });
             string resource = parts[0];
@@ -104,6 +109,8 @@ namespace CrmServer
                     continue;
                 }
                 if (name == "d_groupid") name = "group"; // stages by their deal group
+                if (name == "organization") name = "orgid"; // contacts by their account
+                if (name == "customerAccountId") name = "accountId"; // account field data by account
                 // A parameter naming no field of the record does not narrow the list.
                 rows = rows.Where(r => r.Property(name) == null || string.Equals((string)r[name], q.Value, StringComparison.OrdinalIgnoreCase));
             }
