@@ -17,7 +17,7 @@ namespace CrmServer
     /// API keys are accepted. Domains are evaluated as Odoo does (prefix &amp;, | and !, the
     /// remaining terms joined by AND; =, !=, ilike, in; dotted paths; active records only unless
     /// active is in the domain); empty values are answered as false, many2one values as
-    /// [id, display name].
+    /// [id, display name]; create_date is set on create.
     /// </summary>
     public class OdooApi : IApi
     {
@@ -158,7 +158,8 @@ namespace CrmServer
         {
             Record record = new Record { { "id", id } };
             foreach (KeyValuePair<string, string[]> field in model.Fields.Where(f => f.Value[0] != "related"))
-                record[field.Key] = field.Key == "active" ? true : (object)null;
+                record[field.Key] = field.Key == "active" ? true
+                    : field.Key == "create_date" ? DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) : (object)null;
             model.NextId = Math.Max(model.NextId, id + 1);
             return record;
         }
@@ -218,7 +219,7 @@ namespace CrmServer
             string[] spec = Spec(name, field);
             bool own = Table(name).Fields.TryGetValue(field, out string[] stored) && stored[0] != "related";
             string label = field == "id" ? "ID" : CultureInfo.InvariantCulture.TextInfo.ToTitleCase(Regex.Replace(field, "_id$", "").Replace('_', ' '));
-            Record description = new Record { { "type", spec[0] }, { "string", label }, { "readonly", !own }, { "required", false } };
+            Record description = new Record { { "type", spec[0] }, { "string", label }, { "readonly", !own || field == "create_date" }, { "required", false } };
             if (spec[0] == "many2one") description["relation"] = spec[1];
             return description;
         }
