@@ -28,6 +28,7 @@ namespace CrmServer
             Port = port;
             JObject seed = JObject.Parse(File.ReadAllText(seedFile));
             _apis.Add(new ActiveCampaignApi(seed["activecampaign"]));
+            _apis.Add(new PipedriveApi(seed["pipedrive"]));
             _apis.Add(new OdooApi(seed["odoo"]));
             _listener.Prefixes.Add(Url + "/");
         }
