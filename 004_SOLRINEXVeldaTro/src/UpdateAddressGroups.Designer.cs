@@ -116,6 +116,7 @@ namespace SOLRINEX.VeldaTro
             this.MinimizeBox = false;
             this.Name = "UpdateAddressGroups";
             this.Text = "Address Groups";
+            this.Load += new System.EventHandler(this.UpdateAddressGroups_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dgvAddressGroups)).EndInit();
             this.ResumeLayout(false);
         }

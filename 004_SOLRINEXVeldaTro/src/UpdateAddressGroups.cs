@@ -28,9 +28,15 @@ namespace SOLRINEX.VeldaTro
             _QWApp = QWApp;
             _CRMManager = cRMManager;
             _AddressGroups = new AddressGroups(_QWApp, _CRMManager);
-
-            // Only the group's name and entity are listed; the field columns stay in the table.
             dgvAddressGroups.DataSource = _AddressGroups.AddressGroupTable;
+        }
+
+        /// <summary>
+        /// Only the group's name and entity are listed; the field columns stay in the table. The
+        /// grid's columns exist once the form is loaded.
+        /// </summary>
+        private void UpdateAddressGroups_Load(object sender, EventArgs e)
+        {
             foreach (DataGridViewColumn column in dgvAddressGroups.Columns)
             {
                 column.Visible = column.Name == "AddressGroupName" || column.Name == "Entity";

@@ -381,6 +381,7 @@ namespace SOLRINEX.VeldaTro
                 }
                 else
                 {
+                    cmbPipeline.SelectedIndex = 0;
                     LoadStages((int)cmbPipeline.SelectedValue,0);
                     
                 }
@@ -509,12 +510,14 @@ namespace SOLRINEX.VeldaTro
                 _StageTab.Rows.Add(StageRow);
             }
             // Selection rule: a user-changed pipeline with no stage id gets the first stage, and
-            // an explicit stage id is selected by value. Otherwise the binding's default position
-            // is kept.
+            // an explicit stage id is selected by value. Otherwise the first stage is selected,
+            // the binding's default position.
             if (_PipelineChanged && StageId == 0)
                 cmbStage.SelectedIndex = 0;
             else if (StageId != 0)
                 cmbStage.SelectedValue = StageId;
+            else
+                cmbStage.SelectedIndex = 0;
             
             // The cast needs a selected stage. With an empty stage list SelectedValue is null and
             // the cast throws.
@@ -1250,7 +1253,7 @@ namespace SOLRINEX.VeldaTro
                         c.Width = Convert.ToInt32(Math.Round((double)dgvMappedFields.Width * 0.4, 0));
                         break;
                     default:
-                        c.Width = 0;
+                        c.Width = c.MinimumWidth;
                         c.Visible = false;
                         break;
                 }
