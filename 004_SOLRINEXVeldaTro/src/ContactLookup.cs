@@ -506,7 +506,7 @@ namespace SOLRINEX.VeldaTro
                         break;
 
                     default:
-                        column.Width = 0;
+                        column.Width = column.MinimumWidth;
                         break;
                 }
             }
@@ -537,7 +537,7 @@ namespace SOLRINEX.VeldaTro
                         break;
 
                     default:
-                        column.Width = 0;
+                        column.Width = column.MinimumWidth;
                         break;
                 }
             }

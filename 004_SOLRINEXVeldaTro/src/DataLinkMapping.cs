@@ -153,7 +153,7 @@ namespace SOLRINEX.VeldaTro
             int width = (dgvDataLinkMapping.Width - dgvDataLinkMapping.Columns.Count) / (dgvDataLinkMapping.Columns.Count - 3);
             foreach (DataGridViewColumn dataGridViewColumn in dgvDataLinkMapping.Columns)
             {
-                dataGridViewColumn.Width = ((dataGridViewColumn.Visible ? width : 0));
+                dataGridViewColumn.Width = ((dataGridViewColumn.Visible ? width : dataGridViewColumn.MinimumWidth));
             }
         }
 

@@ -1250,7 +1250,7 @@ namespace SOLRINEX.VeldaTro
                         c.Width = Convert.ToInt32(Math.Round((double)dgvMappedFields.Width * 0.4, 0));
                         break;
                     default:
-                        c.Width = 0;
+                        c.Width = c.MinimumWidth;
                         c.Visible = false;
                         break;
                 }
