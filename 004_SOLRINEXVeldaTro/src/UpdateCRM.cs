@@ -381,7 +381,10 @@ namespace SOLRINEX.VeldaTro
                 }
                 else
                 {
-                    LoadStages((int)cmbPipeline.SelectedValue,0);
+                    // Selecting the first pipeline loads its stages through
+                    // cmbPipeline_SelectedIndexChanged (Mono's bound combo drops the selection
+                    // when a second row is added, so it is set here).
+                    cmbPipeline.SelectedIndex = 0;
                     
                 }
                 // Probability is editable only when the CRM supports it and the selected
@@ -508,10 +511,9 @@ namespace SOLRINEX.VeldaTro
                 StageRow["deal_probability"] = s.DealProbability;
                 _StageTab.Rows.Add(StageRow);
             }
-            // Selection rule: a user-changed pipeline with no stage id gets the first stage, and
-            // an explicit stage id is selected by value. Otherwise the binding's default position
-            // is kept.
-            if (_PipelineChanged && StageId == 0)
+            // Selection rule: no stage id gets the first stage, and an explicit stage id is
+            // selected by value.
+            if (StageId == 0)
                 cmbStage.SelectedIndex = 0;
             else if (StageId != 0)
                 cmbStage.SelectedValue = StageId;
