@@ -374,10 +374,12 @@ namespace SOLRINEX.VeldaTro
                 
                 if (_DealId != 0)
                 {
-                    // The casts below need at least one pipeline row. With none, SelectedValue is
-                    // null, the cast throws, and the error is reported as 2021.
+                    // The cast below needs at least one pipeline row. With none, SelectedValue is
+                    // null, the cast throws, and the error is reported as 2021. Selecting the
+                    // deal's pipeline loads its stages with the deal's stage through
+                    // cmbPipeline_SelectedIndexChanged, which adding the first row already did
+                    // when it is the first pipeline (a second load at once doubled the stages).
                     cmbPipeline.SelectedValue = _DealOpp.PipelineId;
-                    LoadStages((int)cmbPipeline.SelectedValue,_DealOpp.StageId);
                 }
                 else
                 {
