@@ -674,7 +674,6 @@ namespace SOLRINEX.VeldaTro
             _DisplayActivities.Columns.Add(new DataColumn("Completed"));
             
             dgvActivities.DataSource = _DisplayActivities;
-            dgvActivities.AutoGenerateColumns = false;
             dgvActivities.Columns["id"].Visible = false;
             dgvActivities.Columns["due_date"].HeaderText = "Due Date";
             dgvActivities.Columns["Done"].Visible = false;
