@@ -374,15 +374,19 @@ namespace SOLRINEX.VeldaTro
                 
                 if (_DealId != 0)
                 {
-                    // The casts below need at least one pipeline row. With none, SelectedValue is
-                    // null, the cast throws, and the error is reported as 2021.
+                    // The cast below needs at least one pipeline row. With none, SelectedValue is
+                    // null, the cast throws, and the error is reported as 2021. Selecting the
+                    // deal's pipeline loads its stages with the deal's stage through
+                    // cmbPipeline_SelectedIndexChanged, which adding the first row already did
+                    // when it is the first pipeline (a second load at once doubled the stages).
                     cmbPipeline.SelectedValue = _DealOpp.PipelineId;
-                    LoadStages((int)cmbPipeline.SelectedValue,_DealOpp.StageId);
                 }
                 else
                 {
+                    // Selecting the first pipeline loads its stages through
+                    // cmbPipeline_SelectedIndexChanged (Mono's bound combo drops the selection
+                    // when a second row is added, so it is set here).
                     cmbPipeline.SelectedIndex = 0;
-                    LoadStages((int)cmbPipeline.SelectedValue,0);
                     
                 }
                 // Probability is editable only when the CRM supports it and the selected
@@ -509,10 +513,9 @@ namespace SOLRINEX.VeldaTro
                 StageRow["deal_probability"] = s.DealProbability;
                 _StageTab.Rows.Add(StageRow);
             }
-            // Selection rule: a user-changed pipeline with no stage id gets the first stage, and
-            // an explicit stage id is selected by value. Otherwise the first stage is selected,
-            // the binding's default position.
-            if (_PipelineChanged && StageId == 0)
+            // Selection rule: no stage id gets the first stage, and an explicit stage id is
+            // selected by value.
+            if (StageId == 0)
                 cmbStage.SelectedIndex = 0;
             else if (StageId != 0)
                 cmbStage.SelectedValue = StageId;
@@ -673,7 +676,6 @@ namespace SOLRINEX.VeldaTro
             _DisplayActivities.Columns.Add(new DataColumn("Completed"));
             
             dgvActivities.DataSource = _DisplayActivities;
-            dgvActivities.AutoGenerateColumns = false;
             dgvActivities.Columns["id"].Visible = false;
             dgvActivities.Columns["due_date"].HeaderText = "Due Date";
             dgvActivities.Columns["Done"].Visible = false;
