@@ -513,9 +513,10 @@ namespace SOLRINEX.VeldaTro
                 StageRow["deal_probability"] = s.DealProbability;
                 _StageTab.Rows.Add(StageRow);
             }
-            // Selection rule: no stage id gets the first stage, and an explicit stage id is
-            // selected by value.
-            if (StageId == 0)
+            // Selection rule: a user-changed pipeline with no stage id gets the first stage, and
+            // an explicit stage id is selected by value. Otherwise the first stage is selected,
+            // the binding's default position.
+            if (_PipelineChanged && StageId == 0)
                 cmbStage.SelectedIndex = 0;
             else if (StageId != 0)
                 cmbStage.SelectedValue = StageId;
