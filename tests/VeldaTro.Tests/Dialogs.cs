@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using SelleTo;
 using Xunit;
@@ -17,6 +18,28 @@ namespace VeldaTro.Tests
     public static class Dialogs
     {
         private static readonly HashSet<Form> _Handled = new HashSet<Form>();
+
+        [ThreadStatic]
+        private static ThisThread _ThisThread;
+
+        /// <summary>
+        /// Resumes the program's awaits on the test's thread, whose dialogs' modal loops pump it,
+        /// as the program's own UI thread does. Mono's WindowsFormsSynchronizationContext posts to
+        /// one control made on whichever thread first made a control, and xunit runs test classes
+        /// on several threads, so it is not installed.
+        /// </summary>
+        private sealed class ThisThread : SynchronizationContext
+        {
+            private readonly Control _control = new Control();
+
+            public ThisThread() { _control.CreateControl(); }
+
+            public override void Post(SendOrPostCallback d, object state) => _control.BeginInvoke(d, state);
+
+            public override void Send(SendOrPostCallback d, object state) => _control.Invoke(d, state);
+
+            public override SynchronizationContext CreateCopy() => this;
+        }
 
         /// <summary>
         /// The forms read their version from Assembly.GetEntryAssembly(), which the test runner's
@@ -42,7 +65,7 @@ namespace VeldaTro.Tests
             Exception error = null;
             string failure = null;
             DateTime deadline = DateTime.Now.AddSeconds(30);
-            var timer = new Timer { Interval = 50 };
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 try
@@ -60,12 +83,16 @@ namespace VeldaTro.Tests
                     foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
             };
             timer.Start();
+            SynchronizationContext previous = SynchronizationContext.Current;
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(_ThisThread ?? (_ThisThread = new ThisThread()));
             try
             {
                 call();
             }
             finally
             {
+                SynchronizationContext.SetSynchronizationContext(previous);
                 timer.Dispose();
                 _Handled.Clear();
             }
