@@ -309,7 +309,9 @@ namespace VeldaTro.Tests
             {
                 var controller = new LicenseController(program.App, 2, "VeldaTro");
                 program.Set("_LicenseController", controller);
-                string file = Path.Combine(Path.GetTempPath(), "VeldaTro-" + Guid.NewGuid().ToString("N") + ".xml");
+                // The file dialog opens on a folder of its own, so Mono's dialog lists one file.
+                string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "VeldaTro-" + Guid.NewGuid().ToString("N"))).FullName;
+                string file = Path.Combine(folder, "licence.xml");
                 File.WriteAllText(file, "<SignedLicense><LicenseInfo><Key>VT-0001</Key><ProductCode>VeldaTro</ProductCode><QWSerial>1204-8831-7760</QWSerial>" +
                     "<LicenseCount>5</LicenseCount><LicenseType>Subscription</LicenseType><ExpiryDate>31/12/2099</ExpiryDate></LicenseInfo>" +
                     "<Signature>" + Convert.ToBase64String(new byte[96]) + "</Signature></SignedLicense>");
@@ -317,7 +319,11 @@ namespace VeldaTro.Tests
                 try
                 {
                     Dialogs.Drive(() => Field<ToolStripMenuItem>(program.Manager, "tsmiLicenseManager").PerformClick(),
-                        When<LicenseManager>(f => true, f => Click(f, "btnLoadLicenseFile")),
+                        When<LicenseManager>(f => true, f =>
+                        {
+                            Field<OpenFileDialog>(f, "dlgGetLicenseFile").InitialDirectory = folder;
+                            Click(f, "btnLoadLicenseFile");
+                        }),
                         ChooseFile(() => Application.OpenForms.OfType<LicenseManager>().Select(f => Field<OpenFileDialog>(f, "dlgGetLicenseFile")).FirstOrDefault(), file),
                         When<LicenseManager>(f => Control<Label>(f, "lblMessage").Text.Contains("failed"), f =>
                         {
@@ -327,7 +333,7 @@ namespace VeldaTro.Tests
                 }
                 finally
                 {
-                    File.Delete(file);
+                    Directory.Delete(folder, true);
                 }
                 // LoadLicense keeps the refused file (as SelleToTests shows); read back, it is refused again.
                 Assert.Equal("Your license failed to load - Invalid", message);
