@@ -65,9 +65,9 @@ namespace CrmServer
             if (parts.Length > 1 && parts[1] == "bulkCreate" && (method == "POST" || method == "PUT"))
                 return BulkCreate(context, resource, (JArray)Parse(body));
             if (method == "GET" && parts.Length == 1)
-                return List(context, resource, resource, Query(context), r => true);
+                return List(context, resource, resource, Server.Query(context), r => true);
             if (method == "GET" && parts.Length == 3)
-                return List(context, parts[2], parts[2], Query(context), r => (string)r[Single[resource]] == parts[1]);
+                return List(context, parts[2], parts[2], Server.Query(context), r => (string)r[Single[resource]] == parts[1]);
             if (method == "GET" && resource == "users" && parts[1] == "me")
                 return Answer(context, 200, new JObject { ["user"] = Find("users", (string)_tokens[token]) });
             if (method == "POST" && parts.Length == 1)
@@ -276,17 +276,6 @@ namespace CrmServer
         // Dates in a body stay the text that was sent; a body that is not whole JSON is refused.
         private static JToken Parse(string body) =>
             JToken.Load(new JsonTextReader(new System.IO.StringReader(body)) { DateParseHandling = DateParseHandling.None });
-
-        private static Dictionary<string, string> Query(HttpListenerContext context)
-        {
-            Dictionary<string, string> query = new Dictionary<string, string>();
-            foreach (string pair in context.Request.Url.Query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                string[] kv = pair.Split(new[] { '=' }, 2);
-                query[Uri.UnescapeDataString(kv[0].Replace('+', ' '))] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1].Replace('+', ' ')) : "";
-            }
-            return query;
-        }
 
         private static bool Answer(HttpListenerContext context, int status, JObject answer)
         {

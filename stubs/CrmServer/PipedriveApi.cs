@@ -61,7 +61,7 @@ namespace CrmServer
             string path = context.Request.Url.AbsolutePath;
             if (!path.StartsWith(Root)) return false;
 
-            Dictionary<string, string> query = Query(context);
+            Dictionary<string, string> query = Server.Query(context);
             if (!query.TryGetValue("api_token", out string token) || _tokens[token] == null)
                 return Answer(context, 401, new JObject { ["success"] = false, ["error"] = "unauthorized access", ["errorCode"] = 401, ["error_info"] = ErrorInfo });
             int me = (int)_tokens[token];
@@ -399,17 +399,6 @@ namespace CrmServer
 
         private static JToken Parse(string body) =>
             JsonConvert.DeserializeObject<JToken>(body == "" ? "{}" : body, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
-
-        private static Dictionary<string, string> Query(HttpListenerContext context)
-        {
-            Dictionary<string, string> query = new Dictionary<string, string>();
-            foreach (string pair in context.Request.Url.Query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                string[] kv = pair.Split(new[] { '=' }, 2);
-                query[Uri.UnescapeDataString(kv[0].Replace('+', ' '))] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1].Replace('+', ' ')) : "";
-            }
-            return query;
-        }
 
         private static bool Error(HttpListenerContext context, int status, string error) =>
             Answer(context, status, new JObject { ["success"] = false, ["error"] = error, ["error_info"] = ErrorInfo, ["data"] = null, ["additional_data"] = null });

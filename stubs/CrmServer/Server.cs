@@ -74,6 +74,18 @@ namespace CrmServer
             }
         }
 
+        /// <summary>The request's query parameters, decoded; a repeated name keeps its last value.</summary>
+        public static Dictionary<string, string> Query(HttpListenerContext context)
+        {
+            Dictionary<string, string> query = new Dictionary<string, string>();
+            foreach (string pair in context.Request.Url.Query.TrimStart('?').Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] kv = pair.Split(new[] { '=' }, 2);
+                query[Uri.UnescapeDataString(kv[0].Replace('+', ' '))] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1].Replace('+', ' ')) : "";
+            }
+            return query;
+        }
+
         /// <summary>Writes a whole response and closes it.</summary>
         public static void Write(HttpListenerContext context, int status, string contentType, string text)
         {
