@@ -386,7 +386,10 @@ namespace SOLRINEX.VeldaTro
                     break;
 
                 case "Change":
-                    cmbCRM.Items.RemoveAt(1);
+                    if (cmbCRM.Text != "Odoo")
+                    {
+                        cmbCRM.Items.RemoveAt(1);
+                    }
                     cmbCRM.Enabled = true;
                     btnSave.Enabled = false;
                     btnChangeCRM.Text = LocalResources.txtCancel;

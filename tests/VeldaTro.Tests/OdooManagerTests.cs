@@ -15,7 +15,7 @@ namespace VeldaTro.Tests
     /// </summary>
     public class OdooManagerTests : IClassFixture<CrmServerFixture>, IDisposable
     {
-        private const string Database = "acme", Login = "alice@acme.example", ApiKey = "c84e34bf2f69a641dc567ac9c81113a24b28a5e9";
+        internal const string Database = "acme", Login = "alice@acme.example", ApiKey = "c84e34bf2f69a641dc567ac9c81113a24b28a5e9";
         private readonly string _url;
         private readonly QuoteWerksData _data = new QuoteWerksData("<QuoteWerks />");
         private readonly QuoteWerks.Application _app;

@@ -249,6 +249,33 @@ namespace VeldaTro.Tests
         }
 
         [Fact]
+        public void ChoosingTheOdooCompanyInSettingsKeepsTheCRMAndItsMappings()
+        {
+            using (var program = new Program(_crm.Url, Quote()))
+            {
+                CRMManager odoo = CrmManagers.Create(program.App, "Odoo", _crm.Url, OdooManagerTests.Database, OdooManagerTests.Login, OdooManagerTests.ApiKey);
+                program.Set("_CRMManager", odoo);
+                var link = new DataLink(program.App, odoo);
+                link.Add(new Mapping { Id = 1, Action = "SaveDocument", QuoteWerksField = "DocNo", CRMEntity = "Opportunity", CRMKey = "name", DataType = qwType.qwText });
+                link.Save();
+                var seen = new List<string>();
+                Dialogs.Drive(() => Field<ToolStripMenuItem>(program.Manager, "tsmiSettings").PerformClick(),
+                    When<Settings>(f => Control<ComboBox>(f, "cmbCompany").Items.Count == 2, f => Click(f, "btnChangeCRM")),
+                    When<Settings>(f => Control<ComboBox>(f, "cmbCompany").Enabled, f =>
+                    {
+                        Control<ComboBox>(f, "cmbCompany").SelectedValue = 2;
+                        Click(f, "btnSave");
+                    }),
+                    Message(seen));
+
+                Assert.Equal(new[] { LocalResources.txtSettingsSaved }, seen);
+                var settings = new VeldaTroSettings(program.App);
+                Assert.Equal(new object[] { "Odoo", 2, "Acme Europe" }, new object[] { settings.CRMName, settings.CompanyId, settings.CompanyName });
+                Assert.Single(new DataLink(program.App, odoo).MappingTable.Rows);
+            }
+        }
+
+        [Fact]
         public void UserSettingsAreSavedThroughTheirForm()
         {
             using (var program = new Program(_crm.Url, Quote()))
