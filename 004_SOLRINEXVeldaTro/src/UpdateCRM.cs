@@ -96,6 +96,7 @@ namespace SOLRINEX.VeldaTro
             {
                 InitialisePipelineTable();
                 InitialiseStageTable();
+                InitialiseLostReasonTable();
                 // The quote counts as linked only if the stored deal id parses and is non-zero,
                 // and its integration data names this CRM. A deal id recorded for another CRM is
                 // treated as unlinked.
@@ -426,7 +427,6 @@ namespace SOLRINEX.VeldaTro
                 }
                 if (_crmManager.LostReasonRequired)
                 {
-                    InitialiseLostReasonTable();
                     LoadLostReasons();
                 }
 

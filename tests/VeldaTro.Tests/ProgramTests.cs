@@ -330,6 +330,34 @@ namespace VeldaTro.Tests
         }
 
         [Fact]
+        public void UpdateCRMChangesTheQuotesDealAndLosesItWithATypedReason()
+        {
+            using (var program = new Program(_crm.Url, Quote("SoldToCMCompanyRecID", "1", "SoldToCMContactRecID", "1", "SoldToCMOppRecID", "1", "IntegrationData", LinkedToPipedrive)))
+            {
+                var seen = new List<string>();
+                Dialogs.Drive(() => QW.RaiseAfterSaveDocumentEx((short)SelleTo.QWAdvanced.SaveAction.Manual, 0, ""),
+                    When<UpdateCRM>(f => Control<Label>(f, "lblMessage").Text == "Deal loaded", f => Click(f, "btnChangeDeal")),
+                    When<UpdateCRM>(f => Control<ComboBox>(f, "cmbDealTitle").Visible, f =>
+                    {
+                        Control<ComboBox>(f, "cmbDealTitle").SelectedValue = 9;
+                        Click(f, "btnSaveDeal");
+                    }),
+                    Message(seen),
+                    When<UpdateCRM>(f => Control<Button>(f, "btnChangeDeal").Visible && Control<Button>(f, "btnUpdate").Enabled, f =>
+                    {
+                        Control<RadioButton>(f, "rbLost").Checked = true;
+                        Control<ComboBox>(f, "cmbLostReason").Text = "Chose a local supplier";
+                        Click(f, "btnUpdate");
+                    }));
+
+                Assert.Equal(new[] { "Deal changed successfully" }, seen);
+                Assert.Equal("9", program.Header("SoldToCMOppRecID"));
+                JToken deal = Pipedrive("deals/9");
+                Assert.Equal(new[] { "lost", "Chose a local supplier" }, new[] { (string)deal["status"], (string)deal["lost_reason"] });
+            }
+        }
+
+        [Fact]
         public void TheLicenceManagerRefusesALicenceFileWhoseSignatureDoesNotVerify()
         {
             using (var program = new Program(_crm.Url, Quote()))
