@@ -22,7 +22,7 @@ namespace VeldaTro.Tests
     /// as its Load leaves it after a successful connection, QuoteWerks' events raised on the
     /// stand-in, and the dialogs they open driven.
     /// </summary>
-    public class ProgramTests : IClassFixture<CrmServerFixture>
+    public partial class ProgramTests : IClassFixture<CrmServerFixture>
     {
         private const string PipedriveToken = "c0e07db8b65accfa6d90ee5fb233446081092353";
         private readonly CrmServerFixture _crm;
