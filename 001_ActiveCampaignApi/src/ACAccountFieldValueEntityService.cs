@@ -70,9 +70,9 @@ namespace ActiveCampaignApi
 
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                throw new Exception(ex.Message);
+                throw;
             }
         }
     }

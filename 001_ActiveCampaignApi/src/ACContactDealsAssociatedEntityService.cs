@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using RestSharp;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -23,11 +25,11 @@ namespace ActiveCampaignApi
         {
             RestRequest request = new RestRequest("contacts/{Id}/deals");
             request.AddParameter("Id",contact_id.ToString(),ParameterType.UrlSegment);
-            // The status filter is the text "open", while OpenDealsForContact in the deal service
-            // uses "0".
-            request.SetQueryParameter("status", "open");
+            // Open deals have status 0, as in OpenDealsForContact in the deal service.
+            request.SetQueryParameter("status", "0");
 
-            var deals = await _client.ExecuteRequestAsync<List<ACDeal>>(request);
+            // The answer holds the list under "deals", beside "meta".
+            var deals = JObject.Parse(await _client.ExecuteRequestWithoutSerialize(request))["deals"]?.ToObject<List<ACDeal>>(JsonSerializer.Create(Converter.Settings));
 
             // A null response becomes an empty list, so callers never receive null.
             if (deals != null)

@@ -81,6 +81,15 @@ namespace VeldaTro.Tests
         }
 
         [Fact]
+        public async Task AContactsOpenDealsLeaveOutItsWonAndLostDeals()
+        {
+            var contactDeals = new ACContactDealsAssociatedEntityService<ACDeal>(_client);
+
+            Assert.Equal(new[] { 1 }, (await contactDeals.GetOpenDeals(1)).Select(d => d.Id));
+            Assert.Empty(await contactDeals.GetOpenDeals(24)); // its one deal is won
+        }
+
+        [Fact]
         public async Task TaskIsAddedDoneAndDeleted()
         {
             var tasks = new ACTaskEntityService<ACTask>(_client);
