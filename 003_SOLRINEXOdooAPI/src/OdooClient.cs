@@ -60,9 +60,8 @@ namespace SOLRINEX.OdooAPI
             RpcContext context = new RpcContext(this.RpcConnection, "res.country.state");
             context.RpcFilter.Equal("id", StateId);
             lStates = context.Execute().ToList();
-            // FirstOrDefault returns null when no state has this id, and the call then throws
-            // instead of returning an empty code.
-            return lStates.FirstOrDefault().GetField("code", null).Value.ToString();
+            // No state with this id gives an empty code.
+            return lStates.FirstOrDefault()?.GetField("code", null).Value.ToString() ?? "";
         }
         public int GetCurrentUser()
         {

@@ -35,9 +35,8 @@ namespace SOLRINEX.OdooAPI
             context.RpcFilter.And().ILike("parent_name", SearchValue).NotEqual("name", "");
             lCompanyContacts = context.Execute().ToList();
 
-            // Records matching both queries appear twice in the result, because the lists are
-            // concatenated without removing duplicates.
-            var lResults = new List<RpcRecord>(new[] { lContacts, lCompanyContacts }.SelectMany(x => x));
+            // A record matching both queries is listed once.
+            var lResults = new List<RpcRecord>(new[] { lContacts, lCompanyContacts }.SelectMany(x => x).GroupBy(r => r.GetField("id").Value).Select(g => g.First()));
             
             // A CompanyId of zero means no company filter.
             if (CompanyId != 0)
@@ -96,7 +95,7 @@ namespace SOLRINEX.OdooAPI
                 if (oRecord.GetField("street", null).Value == null &&
                     oRecord.GetField("street2", null).Value == null &&
                     oRecord.GetField("city", null).Value == null &&
-                    oRecord.GetField("state", null) == null &&
+                    oRecord.GetField("state_id", null).Value == null &&
                     oRecord.GetField("zip", null).Value == null &&
                     oRecord.GetField("phone", null).Value == null
                     )
@@ -127,8 +126,7 @@ namespace SOLRINEX.OdooAPI
         {
             RpcContext context = new RpcContext(this._OdooConnection, "res.currency");
             context.RpcFilter.Equal("id", CurrencyId);
-            // This returns the field's own ToString, not the Value, unlike GetCurrencyId.
-            return context.Execute().ToList().FirstOrDefault().GetField("name", null).ToString();
+            return context.Execute().ToList().FirstOrDefault().GetField("name", null).Value.ToString();
         }
         public int GetCurrencyId(string Currency)
         {

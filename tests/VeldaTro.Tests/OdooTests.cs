@@ -48,6 +48,20 @@ namespace VeldaTro.Tests
             var state = (object[])addresses[1].GetField("state_id").Value;
             Assert.Equal("Oregon", state[1]);
             Assert.Equal("OR", _client.GetStateCode((int)state[0]));
+            Assert.Equal("", _client.GetStateCode(0));
+
+            // an address holding only its state is not blank
+            var stateOnly = new RpcRecord(_client.RpcConnection, "res.partner", -1, new[] { new RpcField { FieldName = "parent_id", Value = 11 },
+                new RpcField { FieldName = "type", Value = "other" }, new RpcField { FieldName = "state_id", Value = 1 } });
+            stateOnly.Save();
+            Assert.Equal(new[] { 11, (int)stateOnly.GetField("id").Value }, Ids(new OdooContacts(_client.RpcConnection).GetAddresses(11, 0)));
+        }
+
+        [Fact]
+        public void ACurrencysNameIsReadFromItsId()
+        {
+            var contacts = new OdooContacts(_client.RpcConnection);
+            Assert.Equal("USD", contacts.GetCurrency(contacts.GetCurrencyId("USD")));
         }
 
         [Fact]
