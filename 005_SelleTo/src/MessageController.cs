@@ -19,6 +19,7 @@ namespace SelleTo
             msg.TopMost = true;
 
             PlaceMessage(parent, msg, parent.Top + 100, parent.Left + 100);
+            msg.Dispose();
         }
 
         public static void ShowMessage(Form parent, string Message, string Caption="")
@@ -65,6 +66,7 @@ namespace SelleTo
                     PlaceMessage(qw.hwnd, msg, qw.rect.Top + 100, qw.rect.Left + 100);
                 }
             }
+            msg.Dispose();
         }
 
         public static DialogResult ShowMessage(Form parent, string Message, Icon msgIcon, MessageBoxButtons Buttons, string Caption="")
@@ -77,6 +79,7 @@ namespace SelleTo
             msg.buttons = Buttons;
 
             PlaceMessage(parent, msg, parent.Top + 100, parent.Left + 100);
+            msg.Dispose();
 
             // This can be read safely because ShowDialog has already returned.
             return msg.DialogResult;
@@ -103,6 +106,7 @@ namespace SelleTo
             {
                 PlaceMessage(qw.hwnd, msg, qw.rect.Top + 100, qw.rect.Left + 100);
             }
+            msg.Dispose();
 
             return msg.DialogResult;
         }

@@ -78,7 +78,8 @@ namespace SelleTo
         public static void SetTabFont(TabControl tabControl, System.Windows.Forms.DrawItemEventArgs e, Brush colour)
         {
             if (e.Index == tabControl.SelectedIndex)
-                e.Graphics.DrawString(tabControl.TabPages[e.Index].Text, new Font(tabControl.Font, FontStyle.Bold), colour, new PointF(e.Bounds.X + 3, e.Bounds.Y + 3));
+                using (Font bold = new Font(tabControl.Font, FontStyle.Bold))
+                    e.Graphics.DrawString(tabControl.TabPages[e.Index].Text, bold, colour, new PointF(e.Bounds.X + 3, e.Bounds.Y + 3));
             else
                 e.Graphics.DrawString(tabControl.TabPages[e.Index].Text, tabControl.Font, Brushes.Black, new PointF(e.Bounds.X + 3, e.Bounds.Y + 3));
         } //public static void SetTabFont(TabControl tabControl, System.Windows.Forms.DrawItemEventArgs e, Brush colour)
