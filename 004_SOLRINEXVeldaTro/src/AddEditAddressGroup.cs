@@ -40,9 +40,9 @@ namespace SOLRINEX.VeldaTro
             _QWApp = QWApp;
             _CRMManager = cRMManager;
             _AddressGroups = addressGroups;
-            // The count is taken when the dialog opens and is the base of the new Id, so with 3
-            // groups the new group gets Id 4.
-            _AddressGroupCount = addressGroups.AddressGroupTable.Rows.Count;
+            // The highest Id is taken when the dialog opens and is the base of the new Id, so with
+            // groups 2 and 3 left after deleting group 1 the new group gets Id 4.
+            _AddressGroupCount = addressGroups.AddressGroupTable.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Id"])).DefaultIfEmpty().Max();
 
             foreach (string entity in _CRMManager.Entities)
             {
@@ -150,6 +150,13 @@ namespace SOLRINEX.VeldaTro
                     this.cmbMobile.SelectedValue = this.AddressGroup.Mobile.Key == "" ? SelectText : this.AddressGroup.Mobile.Key;
                     this.cmbFax.SelectedValue = this.AddressGroup.Fax.Key == "" ? SelectText : this.AddressGroup.Fax.Key;
                     this.cmbFaxExt.SelectedValue = this.AddressGroup.FaxExt.Key == "" ? SelectText : this.AddressGroup.FaxExt.Key;
+                    // A stored key that matches no loaded field (empty, or a field since removed
+                    // from the CRM) leaves its box without a row; it shows the placeholder instead.
+                    foreach (ComboBox comboBox in new[] { this.cmbAddress1, this.cmbAddress2, this.cmbAddress3, this.cmbCity, this.cmbState, this.cmbPostalCode,
+                        this.cmbCountry, this.cmbPhone, this.cmbPhoneExt, this.cmbMobile, this.cmbFax, this.cmbFaxExt })
+                    {
+                        if (comboBox.SelectedIndex == -1) { comboBox.SelectedIndex = 0; }
+                    }
                 }
 
                 lblLoading.Visible = false;
@@ -283,7 +290,7 @@ namespace SOLRINEX.VeldaTro
                 else
                 { 
                     this.AddressGroup = new AddressGroup();
-                    // The Id is the row count at open time plus one.
+                    // The Id is the highest Id at open time plus one.
                     this.AddressGroup.Id = _AddressGroupCount + 1;
                     this.AddressGroup.AddressGroupName = this.txtAddressGroupName.Text;
                     this.AddressGroup.Entity = this.cmbEntity.Text;
@@ -309,11 +316,10 @@ namespace SOLRINEX.VeldaTro
                 this._CRMManager.ClearCancellationToten();
                 this.Close();
             }
-            catch
+            catch (Exception ex)
             {
-                // Any failure while building the group is replaced by this exception, and the
-                // dialog stays open.
-                throw new Exception("Error creating mapping");
+                // Any failure while building the group is shown, and the dialog stays open.
+                MessageController.ShowMessage("Error saving address group - " + ex.Message, System.Drawing.SystemIcons.Error, _ProductName);
             }
         }
 

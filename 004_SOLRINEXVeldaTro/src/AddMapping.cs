@@ -279,9 +279,10 @@ namespace SOLRINEX.VeldaTro
 
         /// <summary>
         /// Fields are loaded after the form is visible, so the user sees the Loading label while
-        /// GetFields runs. Any failure, including cancellation, shows error 4001, cancels and
-        /// disposes the token source, clears the manager's token and closes the dialog. Because
-        /// this is async void, nothing propagates to the caller.
+        /// GetFields runs. A load cancelled by Cancel or Add ends quietly, as those have already
+        /// released the token source and closed the dialog. Any other failure shows error 4001,
+        /// cancels and disposes the token source, clears the manager's token and closes the
+        /// dialog. Because this is async void, nothing propagates to the caller.
         /// </summary>
         private async void AddMapping_Shown(object sender, EventArgs e)
         {
@@ -310,8 +311,13 @@ namespace SOLRINEX.VeldaTro
             cmbCRMFields.DisplayMember = "CRMDisplay";
             cmbCRMFields.ValueMember = "CRMKey";
             cmbCRMFields.BindingContext = this.BindingContext;
+            // A QuoteWerks field picked while loading can be added once its CRM fields are listed.
+            btnAdd.Enabled = cmbCRMFields.Enabled && SetAddButtonEnabled();
             lblLoading.Visible = false;
             cmbCRMFields.Visible = true;
+            }catch(OperationCanceledException) when (cancellationTokenSource.IsCancellationRequested)
+            {
+                // Cancel or Add has already disposed the token source and closed the dialog.
             }catch(Exception ex)
             {
                 // handle any errors.
@@ -481,8 +487,8 @@ namespace SOLRINEX.VeldaTro
             }
             catch (Exception ex)
             {
-                // Only the message of the inner exception is kept in the new one.
-                throw new Exception("Error creating mapping - " + ex.Message);
+                // The failure is shown, and the dialog stays open.
+                SelleTo.MessageController.ShowMessage(this, "Error creating mapping - " + ex.Message, "");
             }
         }
 
@@ -533,7 +539,9 @@ namespace SOLRINEX.VeldaTro
         {
             // The first row, a blank text or the placeholder text all count as "nothing chosen".
             // In that case the CRM combo and Add button are disabled and the CRM list is reset to
-            // the placeholder row.
+            // the placeholder row. The CRM list is rebound first, so Add is enabled only when the
+            // new list (empty while the fields load, or when none has the field's type) has a row.
+            cmbCRMFields.DataSource = FilterCRMFields();
             if (cmbQuoteWerksFields.SelectedIndex != 0 && cmbQuoteWerksFields.Text != SelectText && cmbQuoteWerksFields.Text != "")
             {
                 cmbCRMFields.Enabled = true;
@@ -544,7 +552,6 @@ namespace SOLRINEX.VeldaTro
                 cmbCRMFields.Enabled = false;
                 btnAdd.Enabled = false;
             }
-            cmbCRMFields.DataSource = FilterCRMFields();
         }
 
         private void AddMapping_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
