@@ -72,9 +72,9 @@ namespace SOLRINEX.VeldaTro
 
             DataLinkMapping f = new DataLinkMapping(_QWApp, _CRMManager);
             QWWindowPosition fp = new QWWindowPosition(_QWApp, f, this, 50);
-            // Save follows only the mapping dialog's result and replaces whatever enabled state it
-            // had before.
-            btnSave.Enabled = f.DataLinkUpdated;
+            // The mapping dialog's result can enable Save but does not disable it over changes
+            // already pending.
+            btnSave.Enabled = btnSave.Enabled || f.DataLinkUpdated;
         }
 
         private void Settings_Load(object sender,
@@ -116,9 +116,9 @@ namespace SOLRINEX.VeldaTro
                         TxtAccount2.Visible = true;
                         TxtAccount2.Text = _OriginalAccount2 = _settings.Account2;
                         TxtAccount2.ReadOnly = true;
-                        // The company picker appears only when the RPC connection succeeds and the
-                        // CRM reports more than one company.
-                        if (_CRMManager.RPCConnectionOK() && _CRMManager.MultiCompanyCRM)
+                        // The company picker appears only with a CRM manager whose RPC connection
+                        // succeeds and whose CRM reports more than one company.
+                        if (_CRMManager != null && _CRMManager.RPCConnectionOK() && _CRMManager.MultiCompanyCRM)
                         {
                             lblCompany.Visible = true;
                             cmbCompany.Visible = true;
@@ -388,12 +388,12 @@ namespace SOLRINEX.VeldaTro
                 case "Change":
                     if (cmbCRM.Text != "Odoo")
                     {
-                        cmbCRM.Items.RemoveAt(1);
+                        cmbCRM.Items.Remove("Odoo");
                     }
                     cmbCRM.Enabled = true;
                     btnSave.Enabled = false;
                     btnChangeCRM.Text = LocalResources.txtCancel;
-                    if (_CRMManager.MultiCompanyCRM)
+                    if (_CRMManager != null && _CRMManager.MultiCompanyCRM)
                     {
                         cmbCompany.Enabled = true;
                     }

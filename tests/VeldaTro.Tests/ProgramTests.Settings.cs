@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Newtonsoft.Json.Linq;
+using LicenseController = SelleTo.LicenseController;
+using SOLRINEX.VeldaTro;
+using SOLRINEX.VeldaTro.App_LocalResources;
+using Xunit;
+using static VeldaTro.Tests.Dialogs;
+using CRMManager = SOLRINEX.CRMManager.CRMManager;
+using QW = QuoteWerksStandIn.QuoteWerksApplication;
+
+namespace VeldaTro.Tests
+{
+    /// <summary>
+    /// Settings and User Settings: the CRM chosen, changed and kept, and the user's settings saved.
+    /// </summary>
+    public partial class ProgramTests
+    {
+        [Fact]
+        public void FirstTimeSettingsTakeAnotherCRMAfterTheFirstChoiceIsConfirmed()
+        {
+            Dialogs.Host();
+            using (var data = new QuoteWerksData(Quote()))
+            {
+                IntegrationManager manager = null;
+                Exception change = null;
+                var seen = new List<string>();
+                try
+                {
+                    // With no CRM stored, the program's constructor opens Settings without a CRM manager.
+                    Dialogs.Drive(() => manager = new IntegrationManager(),
+                        When<Settings>(f => true, f =>
+                        {
+                            Control<ComboBox>(f, "cmbCRM").SelectedItem = "Pipedrive";
+                            Control<TextBox>(f, "txtAccount").Text = _crm.Url;
+                            Click(f, "btnChangeCRM");
+                        }),
+                        When<Settings>(f => Control<Button>(f, "btnChangeCRM").Text == "Change", f => change = Record.Exception(() => Click(f, "btnChangeCRM"))),
+                        When<Settings>(f => Control<ComboBox>(f, "cmbCRM").Enabled, f =>
+                        {
+                            Control<ComboBox>(f, "cmbCRM").SelectedItem = "ActiveCampaign";
+                            Control<TextBox>(f, "txtAccount").Text = "https://acme.api-us1.com";
+                            Click(f, "btnChangeCRM");
+                            Click(f, "btnSave");
+                        }),
+                        Message(seen));
+                }
+                finally
+                {
+                    if (manager != null)
+                    {
+                        object qw = Field<object>(manager, "_QWApp");
+                        foreach (FieldInfo f in qw.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                            f.SetValue(qw, null);
+                        manager.Dispose();
+                    }
+                }
+
+                Assert.Null(change);
+                Assert.Equal(new[] { LocalResources.txtSettingsSaved }, seen);
+                var settings = new VeldaTroSettings(data.Connect());
+                Assert.Equal(new[] { "ActiveCampaign", "https://acme.api-us1.com" }, new[] { settings.CRMName, settings.Account });
+            }
+        }
+
+        [Fact]
+        public void SettingsWithoutACRMManagerOnOdooChangeTheDatabase()
+        {
+            Dialogs.Host();
+            using (var data = new QuoteWerksData(Quote()))
+            {
+                QuoteWerks.Application app = data.Connect();
+                new VeldaTroSettings(app) { CRMName = "Odoo", Account = _crm.Url, Account2 = OdooManagerTests.Database }.Save();
+                var seen = new List<string>();
+                // Opened as the program's constructor opens it, without a CRM manager.
+                Dialogs.Drive(() => new SelleTo.QWWindowPosition(app, new Settings(app, null)),
+                    When<Settings>(f => true, f => Click(f, "btnChangeCRM")),
+                    When<Settings>(f => Control<ComboBox>(f, "cmbCRM").Enabled, f =>
+                    {
+                        Control<TextBox>(f, "TxtAccount2").Text = "acme-test";
+                        Click(f, "btnChangeCRM");
+                        Click(f, "btnSave");
+                    }),
+                    Message(seen));
+
+                Assert.Equal(new[] { LocalResources.txtSettingsSaved }, seen);
+                var settings = new VeldaTroSettings(app);
+                Assert.Equal(new[] { "Odoo", _crm.Url, "acme-test" }, new[] { settings.CRMName, settings.Account, settings.Account2 });
+            }
+        }
+
+        [Fact]
+        public void ChangeAndCancelInSettingsTwiceKeepTheCRMAndItsMappings()
+        {
+            using (var program = new Program(_crm.Url, Quote()))
+            {
+                var link = new DataLink(program.App, program.Crm);
+                link.Add(new Mapping { Id = 1, Action = "SaveDocument", QuoteWerksField = "DocNo", CRMEntity = "Deal", CRMKey = DealPONumber, DataType = qwType.qwText });
+                link.Save();
+                var seen = new List<string>();
+                Dialogs.Drive(() => Field<ToolStripMenuItem>(program.Manager, "tsmiSettings").PerformClick(),
+                    When<Settings>(f => true, f =>
+                    {
+                        for (int i = 0; i < 2; i++)
+                        {
+                            Click(f, "btnChangeCRM");
+                            Click(f, "btnChangeCRM");
+                        }
+                        Click(f, "btnSave");
+                    }),
+                    Message(seen));
+
+                Assert.Equal(new[] { LocalResources.txtSettingsSaved }, seen);
+                Assert.Equal("Pipedrive", new VeldaTroSettings(program.App).CRMName);
+                Assert.Single(new DataLink(program.App, program.Crm).MappingTable.Rows);
+            }
+        }
+    }
+}
