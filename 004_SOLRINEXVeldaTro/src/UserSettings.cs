@@ -189,18 +189,17 @@ namespace SOLRINEX.VeldaTro
         }
 
         /// <summary>
-        /// Joins entries with commas, e.g. {"Open","Won"} gives "Open,Won". An empty array makes
-        /// Substring throw, and a null one makes foreach throw. Inside Save, either becomes a false
-        /// return.
+        /// Joins entries with commas, e.g. {"Open","Won"} gives "Open,Won". An empty or null array
+        /// gives "".
         /// </summary>
         private string DocStatusListOut(string[] docStatusList)
         {
             string DocStatusOut = "";
-            foreach (string docStatus in docStatusList)
+            foreach (string docStatus in docStatusList ?? new string[0])
             {
                 DocStatusOut = DocStatusOut + docStatus + ",";
             }
-            DocStatusOut = DocStatusOut.Substring(0, DocStatusOut.Length - 1);
+            DocStatusOut = DocStatusOut.Substring(0, Math.Max(DocStatusOut.Length - 1, 0));
             return DocStatusOut;
         }
     }

@@ -186,14 +186,14 @@ namespace SOLRINEX.VeldaTro
         }
 
         /// <summary>
-        /// Each radio change clears the list. Save stays enabled only for "all statuses" until a
-        /// status is typed.
+        /// Each radio change clears the list. Save stays enabled only for "all statuses" (and a
+        /// valid token) until a status is typed.
         /// </summary>
         private void rbAllStatus_CheckedChanged(object sender, EventArgs e)
         {
             txtStatusList.Visible = !rbAllStatus.Checked;
             txtStatusList.Text = "";
-            btnSave.Enabled = rbAllStatus.Checked;
+            txtStatusList_TextChanged(sender, e);
         }
 
         private void rbStatusinclusions_CheckedChanged(object sender, EventArgs e)
@@ -214,19 +214,19 @@ namespace SOLRINEX.VeldaTro
         }
 
         /// <summary>
-        /// A trailing blank last line is not counted. For example, {"Open",""} counts 1 and enables
-        /// Save, while {" "} counts 0 and disables it.
+        /// A trailing blank last line is not counted. For example, {"Open",""} counts 1 and leaves
+        /// Save to the token check, while {" "} counts 0 and disables it.
         /// </summary>
         private void txtStatusList_TextChanged(object sender, EventArgs e)
         {
             if (rbAllStatus.Checked)
-                btnSave.Enabled = true;
+                txtAPIToken_TextChanged(sender, e);
             else if (txtStatusList.Text == "")
                 btnSave.Enabled = false;
             else if ((txtStatusList.Lines.Count() - (string.IsNullOrWhiteSpace(txtStatusList.Lines.Last()) ? 1 : 0)) <= 0)
                 btnSave.Enabled = false;
             else
-                btnSave.Enabled = true;
+                txtAPIToken_TextChanged(sender, e);
         }
 
         private void UserSettingsForm_HelpButtonClicked(object sender, CancelEventArgs e)
@@ -247,10 +247,10 @@ namespace SOLRINEX.VeldaTro
 
         private void txtAPIToken_TextChanged(object sender, System.EventArgs e)
         {
-            // Minimum lengths are 40 for Pipedrive and Odoo and 72 for ActiveCampaign. This
-            // handler and the status-list handlers both set btnSave.Enabled, and whichever runs
-            // last decides.
-            if (((_CRMManager.CRM == CRMManager.ConnectedCRM.Pipedrive) && (txtAPIToken.Text.Length >= 40)) || ((_CRMManager.CRM == CRMManager.ConnectedCRM.Odoo) && (txtAPIToken.Text.Length >= 40)) || ((_CRMManager.CRM == CRMManager.ConnectedCRM.ActiveCampaign) && (txtAPIToken.Text.Length >= 72)))
+            // Minimum lengths are 40 for Pipedrive and Odoo and 72 for ActiveCampaign; the help text
+            // shown when no token is stored does not count. The status-list handlers enable Save
+            // only through this check.
+            if (txtAPIToken.Text != SOLRINEX.VeldaTro.App_LocalResources.LocalResources.txtAPITextHelp && (((_CRMManager.CRM == CRMManager.ConnectedCRM.Pipedrive) && (txtAPIToken.Text.Length >= 40)) || ((_CRMManager.CRM == CRMManager.ConnectedCRM.Odoo) && (txtAPIToken.Text.Length >= 40)) || ((_CRMManager.CRM == CRMManager.ConnectedCRM.ActiveCampaign) && (txtAPIToken.Text.Length >= 72))))
                 btnSave.Enabled = true;
             else
                 btnSave.Enabled = false;

@@ -121,5 +121,35 @@ namespace VeldaTro.Tests
                 Assert.Single(new DataLink(program.App, program.Crm).MappingTable.Rows);
             }
         }
+
+        [Fact]
+        public void UserSettingsOfferSaveOnlyWithATokenAndSaveAnEmptyExceptionList()
+        {
+            using (var program = new Program(_crm.Url, Quote()))
+            {
+                var seen = new List<string>();
+                var offered = new List<bool>();
+                Dialogs.Drive(() => Field<ToolStripMenuItem>(program.Manager, "tsmiUserSettings").PerformClick(),
+                    When<UserSettingsForm>(f => true, f =>
+                    {
+                        // No token yet: the box holds the help text.
+                        Control<RadioButton>(f, "rbStatusinclusions").Checked = true;
+                        Control<TextBox>(f, "txtStatusList").Lines = new[] { "Won" };
+                        offered.Add(Control<Button>(f, "btnSave").Enabled);
+                        Control<RadioButton>(f, "rbAllStatus").Checked = true;
+                        offered.Add(Control<Button>(f, "btnSave").Enabled);
+                        Control<RadioButton>(f, "rbStatusExceptions").Checked = true;
+                        Control<TextBox>(f, "txtAPIToken").Text = PipedriveToken;
+                        offered.Add(Control<Button>(f, "btnSave").Enabled);
+                        Click(f, "btnSave");
+                    }),
+                    Message(seen));
+
+                Assert.Equal(new[] { false, false, true }, offered);
+                Assert.Equal(new[] { LocalResources.txtSettingsSaved }, seen);
+                var us = new UserSettings(program.App, "Pipedrive");
+                Assert.Equal(new object[] { PipedriveToken, false, false }, new object[] { us.APIToken, us.AllStatus, us.StatusInclusions });
+            }
+        }
     }
 }
