@@ -458,7 +458,7 @@ namespace SOLRINEX.VeldaTro
             try
             {
                 DataRow QuoteWerksSelected = _QuoteWerksFields.Select("QuoteWerksField ='" + mapping.QuoteWerksField + "'").FirstOrDefault();
-                // The new Id is one more than the mapping count passed to the constructor.
+                // The new Id is one more than the highest Id passed to the constructor.
                 mapping.Id = _MappingCount + 1;
                 // The column is named QuoteWerksLabel. DataRow column lookup falls back to a
                 // case-insensitive match, so this spelling still resolves.

@@ -2,6 +2,7 @@ using QuoteWerks;
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using SOLRINEX.VeldaTro.App_LocalResources;
 using SelleTo;
@@ -101,7 +102,8 @@ namespace SOLRINEX.VeldaTro
 
         private void btnAdd_Click(object sender, EventArgs e)
 		{
-			AddMapping addMapping = new AddMapping(_QWApp, _CRMManager, dgvDataLinkMapping.RowCount);
+			// The highest Id, not the row count, so a mapping added after a delete gets an Id of its own.
+			AddMapping addMapping = new AddMapping(_QWApp, _CRMManager, _dlm.MappingTable.Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r["Id"])).DefaultIfEmpty().Max());
 			// MappingAdded is read right after this call, so the dialog must already have been
 			// shown and closed inside it.
 			QWWindowPosition qWWindowPosition = new QWWindowPosition(_QWApp, addMapping, this, 50);

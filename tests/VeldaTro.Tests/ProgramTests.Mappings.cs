@@ -116,6 +116,42 @@ namespace VeldaTro.Tests
         }
 
         [Fact]
+        public void AMappingAddedAfterADeleteGetsAnIdOfItsOwn()
+        {
+            using (var program = new Program(_crm.Url, Quote()))
+            {
+                var link = new DataLink(program.App, program.Crm);
+                link.Add(new Mapping { Id = 1, Action = "SaveDocument", QuoteWerksField = "DocNo", CRMEntity = "Deal", CRMKey = DealPONumber, DataType = qwType.qwText });
+                link.Add(new Mapping { Id = 2, Action = "SaveDocument", QuoteWerksField = "DocName", CRMEntity = "Deal", CRMKey = "title", DataType = qwType.qwText });
+                link.Save();
+                var seen = new List<string>();
+                Dialogs.Drive(() => Field<ToolStripMenuItem>(program.Manager, "tsmiSettings").PerformClick(),
+                    When<Settings>(f => true, f => Click(f, "btnDataLinkMapping")),
+                    When<DataLinkMapping>(f => true, f =>
+                    {
+                        DataGridView grid = Control<DataGridView>(f, "dgvDataLinkMapping");
+                        grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => (int)r.Cells["Id"].Value == 1).Cells["QuoteWerksLabel"];
+                        Click(f, "btnDelete");
+                    }),
+                    Message(seen, "Yes"),
+                    Message(seen),
+                    When<DataLinkMapping>(f => Control<DataGridView>(f, "dgvDataLinkMapping").RowCount == 1, f => Click(f, "btnAdd")),
+                    When<AddMapping>(f => Control<ComboBox>(f, "cmbCRMFields").Visible, f =>
+                    {
+                        Control<ComboBox>(f, "cmbAction").SelectedItem = "SaveDocument";
+                        Control<ComboBox>(f, "cmbQuoteWerksFields").SelectedValue = "DocNo";
+                        Control<ComboBox>(f, "cmbCRMFields").SelectedValue = DealPONumber;
+                        Click(f, "btnAdd");
+                    }),
+                    When<DataLinkMapping>(f => Control<Button>(f, "btnSave").Enabled && Application.OpenForms.OfType<AddMapping>().Count() == 0, f => Click(f, "btnSave")),
+                    Message(seen),
+                    When<Settings>(f => Application.OpenForms.OfType<DataLinkMapping>().Count() == 0, f => Click(f, "btnCancel")));
+
+                Assert.Equal(new[] { "DocName 2", "DocNo 3" }, new DataLink(program.App, program.Crm).MappingTable.Rows.Cast<System.Data.DataRow>().Select(m => m["QuoteWerksField"] + " " + m["Id"]));
+            }
+        }
+
+        [Fact]
         public void CancellingAddMappingWhileTheCRMFieldsLoadClosesItWithoutAnError()
         {
             // A Pipedrive that takes the requests and has not answered yet.
