@@ -1,19 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Net.Http;
-using System.Reflection;
 using System.Windows.Forms;
-using System.Xml.Linq;
-using Newtonsoft.Json.Linq;
-using LicenseController = SelleTo.LicenseController;
 using SOLRINEX.VeldaTro;
 using SOLRINEX.VeldaTro.App_LocalResources;
 using Xunit;
 using static VeldaTro.Tests.Dialogs;
-using CRMManager = SOLRINEX.CRMManager.CRMManager;
-using QW = QuoteWerksStandIn.QuoteWerksApplication;
 
 namespace VeldaTro.Tests
 {
@@ -53,13 +44,7 @@ namespace VeldaTro.Tests
                 }
                 finally
                 {
-                    if (manager != null)
-                    {
-                        object qw = Field<object>(manager, "_QWApp");
-                        foreach (FieldInfo f in qw.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
-                            f.SetValue(qw, null);
-                        manager.Dispose();
-                    }
+                    if (manager != null) Unhook(manager);
                 }
 
                 Assert.Null(change);

@@ -75,17 +75,23 @@ namespace VeldaTro.Tests
 
             public string Header(string field) => App.DocFunctions.GetDocumentHeaderValue(field);
 
-            /// <summary>
-            /// Unhooks the program from QuoteWerks' events, so later tests' events reach only theirs.
-            /// </summary>
             public void Dispose()
             {
-                object qw = Field<object>(Manager, "_QWApp");
-                foreach (FieldInfo f in qw.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
-                    f.SetValue(qw, null);
-                Manager.Dispose();
+                Unhook(Manager);
                 Data.Dispose();
             }
+        }
+
+        /// <summary>
+        /// Unhooks the program from QuoteWerks' events, so later tests' events reach only theirs,
+        /// and disposes it.
+        /// </summary>
+        private static void Unhook(IntegrationManager manager)
+        {
+            object qw = Field<object>(manager, "_QWApp");
+            foreach (FieldInfo f in qw.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                f.SetValue(qw, null);
+            manager.Dispose();
         }
 
         private JToken Pipedrive(string resource, string query = "") =>
