@@ -176,7 +176,7 @@ namespace SOLRINEX.VeldaTro
             }
             catch (System.Exception ex)
             {
-                if (us.EventViewerEnabled)
+                if (us != null && us.EventViewerEnabled)
                 {
                     SOLRINEXFunctions.WriteToEventLog(_ProductName, ex.ToString(),
                         EventLogEntryType.Error, 2038);
@@ -283,10 +283,12 @@ namespace SOLRINEX.VeldaTro
                 if (txtSearchField.Text == PreviousContact)
                 { txtSearchField.Text = PreviousCompany; }
 
+                // The search resets the form itself. Resetting after it would wipe the results of
+                // a search that has already finished, as the non-REST one has on return.
                 if (txtSearchField.Text != "")
                 { btnSearch.PerformClick(); }
-
-                ResetForm();
+                else
+                { ResetForm(); }
             }
         }
 
@@ -301,8 +303,8 @@ namespace SOLRINEX.VeldaTro
 
                 if (txtSearchField.Text != "")
                 { btnSearch.PerformClick(); }
-
-                ResetForm();
+                else
+                { ResetForm(); }
             }
         }
 
@@ -641,7 +643,9 @@ namespace SOLRINEX.VeldaTro
             if (_loadingContactTable)
             { return; }
 
-            if (dgvContactList.RowCount == 0)
+            // Nothing loads while no row is selected, as after the user deselects the contact or
+            // after a search with several matches.
+            if (dgvContactList.RowCount == 0 || dgvContactList.SelectedRows.Count == 0)
             { return; }
 
             try
@@ -1301,8 +1305,6 @@ namespace SOLRINEX.VeldaTro
 
         private void txtSearchField_Enter(object sender, EventArgs e)
         {
-            var importantText = new ToolTip();
-
             TextBox sItem = (TextBox)sender;
             // The tip shows for 2000 ms each time the box gets focus.
             int showNotificationDuration = 2000;
@@ -1403,6 +1405,7 @@ namespace SOLRINEX.VeldaTro
             tabpgFields = new System.Windows.Forms.TabPage();
             btnClearDeals = new System.Windows.Forms.Button();
             lblProcessingMessage = new System.Windows.Forms.Label();
+            importantText = new System.Windows.Forms.ToolTip(components);
             ((System.ComponentModel.ISupportInitialize)dgvContactList).BeginInit();
             cnmuContactList.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)dgvAddressList).BeginInit();
@@ -1797,6 +1800,7 @@ namespace SOLRINEX.VeldaTro
         private System.Windows.Forms.ToolStripMenuItem tsmiOpenCompany;
         private System.Windows.Forms.ToolStripMenuItem tsmiOpenContact;
         private System.Windows.Forms.Label lblProcessingMessage;
+        private System.Windows.Forms.ToolTip importantText;
 
         #endregion ContactLookup_SuppliedWindowGenerateCode
     }
