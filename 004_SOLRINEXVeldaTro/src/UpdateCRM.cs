@@ -173,42 +173,54 @@ namespace SOLRINEX.VeldaTro
 
         private async void btnChangeDeal_click(object sender, EventArgs e)
         {
-            
-            btnChangeDeal.Visible = false;
-            btnSaveDeal.Visible = true;
-            txtDealTitle.Visible = false;
-            lblLoadingDeals.Visible = true;
-            btnUpdate.Enabled = false;
-            if (_crmManager.RestAPI)
-                _dealOpps = await _crmManager.GetDealsOpps(_CompanyId,_ContactId, cancellationTokenSource.Token);
-            else
-                _dealOpps = _crmManager.GetDealsOpps(_CompanyId, _ContactId);
-
-            // With no deals for this company and contact, the title box becomes editable so a new
-            // deal can be named.
-            if (_dealOpps.Count() == 0)
+            try
             {
-                txtDealTitle.ReadOnly = false;
-                txtDealTitle.Visible = true;
-            }
-            else
-            {
+                btnChangeDeal.Visible = false;
+                btnSaveDeal.Visible = true;
                 txtDealTitle.Visible = false;
-                // Dictionary.Add throws if the CRM returns two deals with the same Id.
-                var DealTitles = new Dictionary<int, string>();
-                foreach (DealOpportunity DealOpp in _dealOpps)
-                {
-                    DealTitles.Add(DealOpp.Id, DealOpp.Title);
-                }
+                lblLoadingDeals.Visible = true;
+                btnUpdate.Enabled = false;
+                if (_crmManager.RestAPI)
+                    _dealOpps = await _crmManager.GetDealsOpps(_CompanyId,_ContactId, cancellationTokenSource.Token);
+                else
+                    _dealOpps = _crmManager.GetDealsOpps(_CompanyId, _ContactId);
 
-                cmbDealTitle.DataSource = new BindingSource(DealTitles, null);
-                cmbDealTitle.DisplayMember = "Value";
-                cmbDealTitle.ValueMember = "Key";
-                // Preselects the current deal. An id of 0 or one not in the list leaves nothing
-                // matching.
-                cmbDealTitle.SelectedValue = _DealId;
-                lblLoadingDeals.Visible = false;
-                cmbDealTitle.Visible = true;
+                // With no deals for this company and contact, the title box becomes editable so a
+                // new deal can be named.
+                if (_dealOpps.Count() == 0)
+                {
+                    txtDealTitle.ReadOnly = false;
+                    txtDealTitle.Visible = true;
+                }
+                else
+                {
+                    txtDealTitle.Visible = false;
+                    // Dictionary.Add throws if the CRM returns two deals with the same Id.
+                    var DealTitles = new Dictionary<int, string>();
+                    foreach (DealOpportunity DealOpp in _dealOpps)
+                    {
+                        DealTitles.Add(DealOpp.Id, DealOpp.Title);
+                    }
+
+                    cmbDealTitle.DataSource = new BindingSource(DealTitles, null);
+                    cmbDealTitle.DisplayMember = "Value";
+                    cmbDealTitle.ValueMember = "Key";
+                    // Preselects the current deal. An id of 0 or one not in the list leaves
+                    // nothing matching.
+                    cmbDealTitle.SelectedValue = _DealId;
+                    lblLoadingDeals.Visible = false;
+                    cmbDealTitle.Visible = true;
+                }
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (Exception ex)
+            {
+                if (_UserSettings.EventViewerEnabled)
+                    SOLRINEXFunctions.WriteToEventLog("VeldaTro", ex.ToString(), EventLogEntryType.Error, 2022);
+
+                MessageController.ShowMessage(this, "Unexpected Error(2022): " + ex.Message, SystemIcons.Error, _ProductName);
             }
         }
 
@@ -343,10 +355,12 @@ namespace SOLRINEX.VeldaTro
 
                 cmbPipeline.Visible = false;
                 cmbStage.Visible = false;
+                lblLoadingPipelines.Visible = true;
                 lblLoadingStages.Visible = true;
 
                 // The table is cleared because this method runs again whenever the linked deal is
-                // switched.
+                // switched. While the pipeline loading label shows, cmbPipeline_SelectedIndexChanged
+                // ignores the selection changes that clearing and refilling the list raise.
                 _PipelineTab.Clear();
                 if (_crmManager.RestAPI)
                     _pipelines = await _crmManager.GetAllPipelines(cancellationTokenSource.Token);
@@ -376,19 +390,18 @@ namespace SOLRINEX.VeldaTro
                 if (_DealId != 0)
                 {
                     // The cast below needs at least one pipeline row. With none, SelectedValue is
-                    // null, the cast throws, and the error is reported as 2021. Selecting the
-                    // deal's pipeline loads its stages with the deal's stage through
-                    // cmbPipeline_SelectedIndexChanged, which adding the first row already did
-                    // when it is the first pipeline (a second load at once doubled the stages).
+                    // null, the cast throws, and the error is reported as 2021. The stages are
+                    // loaded once, here, with the deal's stage (the selection handler ignores the
+                    // changes made while loading).
                     cmbPipeline.SelectedValue = _DealOpp.PipelineId;
+                    LoadStages((int)cmbPipeline.SelectedValue, _DealOpp.StageId);
                 }
                 else
                 {
-                    // Selecting the first pipeline loads its stages through
-                    // cmbPipeline_SelectedIndexChanged (Mono's bound combo drops the selection
-                    // when a second row is added, so it is set here).
+                    // The first pipeline is selected and its stages loaded here (Mono's bound
+                    // combo drops the selection when a second row is added, so it is set here).
                     cmbPipeline.SelectedIndex = 0;
-                    
+                    LoadStages((int)cmbPipeline.SelectedValue, 0);
                 }
                 // Probability is editable only when the CRM supports it and the selected
                 // pipeline's deal_probability flag is set.
@@ -495,41 +508,54 @@ namespace SOLRINEX.VeldaTro
         /// </summary>
         private async void LoadStages(int PipelineId, int StageId)
         {
-            cmbStage.Visible = false;
-            lblLoadingStages.Visible = true;
-
-            _StageTab.Rows.Clear();
-            _StageTab.Clear();
-
-            if (_crmManager.RestAPI)
-                _stages = await _crmManager.GetStagesForPipeline(PipelineId, cancellationTokenSource.Token);
-            else
-                _stages = _crmManager.GetStagesForPipeline(PipelineId);
-            foreach (Stage s in _stages)
+            try
             {
-                DataRow StageRow = _StageTab.NewRow();
-                StageRow["id"] = s.Id;
-                StageRow["name"] = s.Name;
-                StageRow["deal_probability"] = s.DealProbability;
-                _StageTab.Rows.Add(StageRow);
-            }
-            // Selection rule: a user-changed pipeline with no stage id gets the first stage, and
-            // an explicit stage id is selected by value. Otherwise the first stage is selected,
-            // the binding's default position.
-            if (_PipelineChanged && StageId == 0)
-                cmbStage.SelectedIndex = 0;
-            else if (StageId != 0)
-                cmbStage.SelectedValue = StageId;
-            else
-                cmbStage.SelectedIndex = 0;
-            
-            // The cast needs a selected stage. With an empty stage list SelectedValue is null and
-            // the cast throws.
-            if (_crmManager.ProbabilityEnabled)
-                SetProbability((int)cmbStage.SelectedValue);
+                cmbStage.Visible = false;
+                lblLoadingStages.Visible = true;
 
-            lblLoadingStages.Visible = false;
-            cmbStage.Visible = true;
+                _StageTab.Rows.Clear();
+                _StageTab.Clear();
+
+                if (_crmManager.RestAPI)
+                    _stages = await _crmManager.GetStagesForPipeline(PipelineId, cancellationTokenSource.Token);
+                else
+                    _stages = _crmManager.GetStagesForPipeline(PipelineId);
+                foreach (Stage s in _stages)
+                {
+                    DataRow StageRow = _StageTab.NewRow();
+                    StageRow["id"] = s.Id;
+                    StageRow["name"] = s.Name;
+                    StageRow["deal_probability"] = s.DealProbability;
+                    _StageTab.Rows.Add(StageRow);
+                }
+                // Selection rule: a user-changed pipeline with no stage id gets the first stage,
+                // and an explicit stage id is selected by value. Otherwise the first stage is
+                // selected, the binding's default position.
+                if (_PipelineChanged && StageId == 0)
+                    cmbStage.SelectedIndex = 0;
+                else if (StageId != 0)
+                    cmbStage.SelectedValue = StageId;
+                else
+                    cmbStage.SelectedIndex = 0;
+
+                // The cast needs a selected stage. With an empty stage list SelectedValue is null
+                // and the cast throws.
+                if (_crmManager.ProbabilityEnabled)
+                    SetProbability((int)cmbStage.SelectedValue);
+
+                lblLoadingStages.Visible = false;
+                cmbStage.Visible = true;
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (Exception ex)
+            {
+                if (_UserSettings.EventViewerEnabled)
+                    SOLRINEXFunctions.WriteToEventLog("VeldaTro", ex.ToString(), EventLogEntryType.Error, 2021);
+
+                MessageController.ShowMessage(this, "Unexpected Error(2021): " + ex.Message, SystemIcons.Error, _ProductName);
+            }
         }
 
         private void LoadLostReasons()
@@ -594,7 +620,7 @@ namespace SOLRINEX.VeldaTro
                             actRow["id"] = a.Id;
 
                             if (a.DueDate != null)
-                                actRow["due_date"] = ((DateTime)a.DueDate).ToString("d", _UserSettings.UserCulture);
+                                actRow["due_date"] = ((DateTime)a.DueDate).Date;
                             actRow["Type"] = a.Type;
                             actRow["Subject"] = a.Title;
                             actRow["Done"] = a.Done;
@@ -751,14 +777,15 @@ namespace SOLRINEX.VeldaTro
             if (txtDealValue.Text == "")
                 return;
 
-            // Only a leading "$" is stripped before the invariant parse. NumberStyles.Any accepts
-            // thousands separators, so "$1,234.5" becomes 1234.5 and is shown as "$1,234.50" in
-            // en-US.
+            // Only a leading "$" is stripped before the current-culture parse, which reads the text
+            // as GetQuoteTotal and this handler write it. NumberStyles.Any accepts the culture's
+            // currency symbol and separators, so "$1,234.5" becomes 1234.5 and is shown as
+            // "$1,234.50" in en-US, and "1.234,5" is shown as "1.234,50 €" in de-DE.
             if (txtDealValue.Text.Substring(0, 1) == "$")
                 txtDealValue.Text = txtDealValue.Text.Substring(1);
 
             decimal dealValue;
-            if (decimal.TryParse(txtDealValue.Text, NumberStyles.Any, CultureInfo.InvariantCulture, out dealValue))
+            if (decimal.TryParse(txtDealValue.Text, NumberStyles.Any, CultureInfo.CurrentCulture, out dealValue))
             {
                 txtDealValue.Text = string.Format(CultureInfo.CurrentCulture, "{0:C2}", dealValue);
             }
@@ -921,8 +948,8 @@ namespace SOLRINEX.VeldaTro
                         dealOpp = _crmManager.AddDealOpp(deal);
 
 
-                    // Only a non-zero Id links the quote to the new deal. Otherwise _DealId stays
-                    // 0 for the steps that follow.
+                    // Only a non-zero Id links the quote to the new deal. Id 0 means the deal was not
+                    // created: that is shown, nothing more is sent, and the form stays open.
                     if (dealOpp.Id != 0)
                     {
                         _dh.SoldToCMOppRecID = dealOpp.Id.ToString();
@@ -935,6 +962,13 @@ namespace SOLRINEX.VeldaTro
                         }
                         _DealId = dealOpp.Id;
                         lblMessage.Text = "New deal was created!"; 
+                    }
+                    else
+                    {
+                        lblMessage.Text = "";
+                        btnCancel.Enabled = true;
+                        MessageController.ShowMessage(this, "Deal was not created", SystemIcons.Error, _ProductName);
+                        return;
                     }
                 }
                 // update deal
@@ -1181,9 +1215,11 @@ namespace SOLRINEX.VeldaTro
             // the list is bound do not start a stage reload.
             if (lblLoadingPipelines.Visible) return;
 
+            // Past the guard the user chose the pipeline, with the mouse or the keyboard, so the
+            // change is flagged. The deal's old stage may not exist in the new pipeline, so no
+            // stage id is passed.
+            _PipelineChanged = true;
             int PipelineId = (int)cmbPipeline.SelectedValue;
-            // After a user change the deal's old stage may not exist in the new pipeline, so no
-            // stage id is passed. Otherwise the deal's saved stage is reselected.
             if (_PipelineChanged)
             {
                 LoadStages(PipelineId, 0);
@@ -1291,9 +1327,8 @@ namespace SOLRINEX.VeldaTro
                     {
                         case qwType.qwText:
                             string QWField = row["QuoteWerksField"].ToString();
-                            // Substring(0, 5) requires field names of at least five characters.
                             // Names with this prefix are read as macros.
-                            if (QWField.Substring(0, 5) == "&DH_&")
+                            if (QWField.StartsWith("&DH_&"))
                             {
                                 string value = _QWAPP.GetMacro(QWField);
                                 // Blank results and this one returned value skip the row, because
