@@ -1,21 +1,12 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using System.Xml.Linq;
-using Newtonsoft.Json.Linq;
-using LicenseController = SelleTo.LicenseController;
 using SOLRINEX.VeldaTro;
-using SOLRINEX.VeldaTro.App_LocalResources;
 using Xunit;
 using static VeldaTro.Tests.Dialogs;
-using CRMManager = SOLRINEX.CRMManager.CRMManager;
 using QW = QuoteWerksStandIn.QuoteWerksApplication;
 
 namespace VeldaTro.Tests
