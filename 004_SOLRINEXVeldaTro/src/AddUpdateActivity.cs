@@ -296,6 +296,7 @@ namespace SOLRINEX.VeldaTro
                 cancellationTokenSource.Cancel();
                 cancellationTokenSource.Dispose();
                 _crmManager.ClearCancellationToten();
+                MyParent.Enabled = true;
                 Close();
             }
         }
@@ -340,22 +341,22 @@ namespace SOLRINEX.VeldaTro
             numDurationMinutes.Visible = true;
             lblDuration.Visible = true;
 
-            // Compares the full DateTime, including the time, so the button hides only when the
-            // value equals the expiry exactly.
-            btnSetToExpiryDate.Visible = (!_dh.ExpirationDate.HasValue || _dh.ExpirationDate.Value != dteActivityDate.Value);
+            // Shown only for a document with an expiry date. Compares the full DateTime, including
+            // the time, so the button hides only when the value equals the expiry exactly.
+            btnSetToExpiryDate.Visible = (_dh.ExpirationDate.HasValue && _dh.ExpirationDate.Value != dteActivityDate.Value);
         }
 
         /// <summary>
         /// The offset depends on the weekday of today, not of the resulting date. With
         /// DefaultTaskDays = 1, Friday gives 3 (Monday) and Saturday gives 2 (Monday). Thursday
-        /// also gets 2 added.
+        /// gets 2 added only for more than one day, which would end on the weekend.
         /// </summary>
         private int DefaultDays()
         {
             int i = _DefaultTaskDays;
             switch (DateTime.Today.DayOfWeek)
             {
-                case DayOfWeek.Thursday:
+                case DayOfWeek.Thursday when i > 1:
                 case DayOfWeek.Friday:
                     return i + 2;
                 case DayOfWeek.Saturday:
@@ -429,6 +430,7 @@ namespace SOLRINEX.VeldaTro
                 cancellationTokenSource.Cancel();
                 cancellationTokenSource.Dispose();
                 _crmManager.ClearCancellationToten();
+                MyParent.Enabled = true;
                 Close();
             }
         }
