@@ -76,9 +76,9 @@ namespace SOLRINEX.VeldaTro
         #region Events
 
         /// <summary>
-        /// Runs once at startup. It loops until the CRM connection succeeds, then checks the
-        /// licence, and finally minimises to the tray. Any exception is reported as error 2003 and
-        /// ends the process.
+        /// Runs once at startup. It loops until the CRM connection succeeds (Cancel closes the form
+        /// instead), then checks the licence, and finally minimises to the tray. Any exception is
+        /// reported as error 2003 and ends the process.
         /// </summary>
         async private void IntegrationManager_Load(object sender, EventArgs e)
         {
@@ -98,7 +98,7 @@ namespace SOLRINEX.VeldaTro
                 }
 
                 // Each failed pass either reopens user settings and tries again (Retry) or closes
-                // the form through QWApp_AfterAppExit (Cancel).
+                // the form through QWApp_AfterAppExit and ends here (Cancel).
                 do
                 {
                     // These are set again on every pass, so the menu reflects master rights before
@@ -158,6 +158,7 @@ namespace SOLRINEX.VeldaTro
                         else
                         {
                             QWApp_AfterAppExit();
+                            return;
                         }
                     }
                 }
@@ -402,7 +403,7 @@ namespace SOLRINEX.VeldaTro
             string rawURL = _CRMManager.OpenCompanyURL(CompanyRecID);
             if (rawURL != string.Empty || _CRMManager.OpenContactURL(ContactRecID) != string.Empty)
             {
-                if (ContactRecID != string.Empty)
+                if (_CRMManager.OpenContactURL(ContactRecID) != string.Empty)
                 {
                     Process.Start(_CRMManager.OpenContactURL(ContactRecID));
                 }
