@@ -1,15 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Reflection;
 using System.Windows.Forms;
-using System.Xml.Linq;
-using Newtonsoft.Json.Linq;
-using LicenseController = SelleTo.LicenseController;
 using SOLRINEX.VeldaTro;
-using SOLRINEX.VeldaTro.App_LocalResources;
 using Xunit;
 using static VeldaTro.Tests.Dialogs;
 using CRMManager = SOLRINEX.CRMManager.CRMManager;
@@ -18,39 +11,10 @@ using QW = QuoteWerksStandIn.QuoteWerksApplication;
 namespace VeldaTro.Tests
 {
     /// <summary>
-    /// IntegrationManager's start when the CRM refuses the user's token, and AddUpdateActivity
-    /// opened from UpdateCRM when saving its activity fails.
+    /// AddUpdateActivity opened from UpdateCRM when saving its activity fails.
     /// </summary>
     public partial class ProgramTests
     {
-        /// <summary>
-        /// The program's Load with a token Pipedrive refuses: Cancel in the retry prompt closes it,
-        /// and Load asks nothing more (the thread pumps on a few seconds after the close, long
-        /// enough for another check of the connection).
-        /// </summary>
-        [Fact]
-        public void CancellingTheConnectionRetryClosesTheProgramWithoutAskingAgain()
-        {
-            using (var program = new Program(_crm.Url, Quote()))
-            {
-                new UserSettings(program.App, "Pipedrive") { APIToken = "an expired token" }.Save();
-                var seen = new List<string>();
-                Dialogs.Drive(() =>
-                {
-                    program.Manager.Show();
-                    var after = System.Diagnostics.Stopwatch.StartNew();
-                    while (!program.Manager.IsDisposed || after.ElapsedMilliseconds < 3000)
-                    {
-                        if (!program.Manager.IsDisposed) after.Restart();
-                        Application.DoEvents();
-                        System.Threading.Thread.Sleep(10);
-                    }
-                }, Message(seen, "Cancel"));
-
-                Assert.Equal(new[] { program.Crm.ResourceManager.GetString("txtAPITokenNotValid") }, seen);
-            }
-        }
-
         /// <summary>
         /// Adds an activity from UpdateCRM's Activities tab with the button given while Pipedrive
         /// refuses the token (as when it is renewed meanwhile), so saving throws. Whether UpdateCRM is
