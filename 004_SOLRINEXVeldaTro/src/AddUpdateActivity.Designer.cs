@@ -337,6 +337,7 @@ namespace SOLRINEX.VeldaTro
             this.Text = "AddUpdateActivity";
             this.TopMost = true;
             this.HelpButtonClicked += new System.ComponentModel.CancelEventHandler(this.AddUpdateActivity_HelpButtonClicked);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.AddUpdateActivity_FormClosed);
             this.Load += new System.EventHandler(this.AddUpdateActivity_Load);
             ((System.ComponentModel.ISupportInitialize)(this.numDurationDays)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.numDurationHours)).EndInit();

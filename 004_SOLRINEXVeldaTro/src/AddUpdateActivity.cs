@@ -505,5 +505,13 @@ namespace SOLRINEX.VeldaTro
         {
             uiManager.DisplayHelp(_crmManager);
         }
+
+        /// <summary>
+        /// However the dialog closes, its close box included, UpdateCRM is usable again.
+        /// </summary>
+        private void AddUpdateActivity_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            MyParent.Enabled = true;
+        }
     }
 }

@@ -43,6 +43,30 @@ namespace VeldaTro.Tests
         };
 
         [Fact]
+        public void ClosingTheActivityDialogWithItsCloseBoxLeavesUpdateCRMUsable()
+        {
+            using (var program = new Program(_crm.Url, Quote("SoldToCMCompanyRecID", "1", "SoldToCMContactRecID", "1", "SoldToCMOppRecID", "1", "IntegrationData", LinkedToPipedrive)))
+            {
+                bool? enabled = null;
+                Dialogs.Drive(() => QW.RaiseAfterSaveDocumentEx((short)SelleTo.QWAdvanced.SaveAction.Manual, 0, ""),
+                    When<UpdateCRM>(f => Control<Label>(f, "lblMessage").Text == "Deal loaded", f =>
+                    {
+                        Control<TabControl>(f, "tabUpdCRM").SelectedTab = Control<TabPage>(f, "tabActivities");
+                        Click(f, "btnAddActivity");
+                    }),
+                    When<AddUpdateActivity>(f => Control<Label>(f, "lblMessage").Text == "", f => f.Close()),
+                    When<UpdateCRM>(f => Application.OpenForms.OfType<AddUpdateActivity>().Count() == 0, f =>
+                    {
+                        enabled = f.Enabled;
+                        f.Enabled = true;
+                        Click(f, "btnCancel");
+                    }));
+
+                Assert.True(enabled);
+            }
+        }
+
+        [Fact]
         public void AnActivityThatFailsToSaveLeavesUpdateCRMUsable()
         {
             using (var program = new Program(_crm.Url, Quote("SoldToCMCompanyRecID", "1", "SoldToCMContactRecID", "1", "SoldToCMOppRecID", "1", "IntegrationData", LinkedToPipedrive)))
