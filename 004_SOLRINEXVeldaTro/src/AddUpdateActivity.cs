@@ -296,7 +296,6 @@ namespace SOLRINEX.VeldaTro
                 cancellationTokenSource.Cancel();
                 cancellationTokenSource.Dispose();
                 _crmManager.ClearCancellationToten();
-                MyParent.Enabled = true;
                 Close();
             }
         }
@@ -430,7 +429,6 @@ namespace SOLRINEX.VeldaTro
                 cancellationTokenSource.Cancel();
                 cancellationTokenSource.Dispose();
                 _crmManager.ClearCancellationToten();
-                MyParent.Enabled = true;
                 Close();
             }
         }
