@@ -18,13 +18,11 @@ namespace SOLRINEX.OdooAPI
         /// <returns></returns>
         public List<RpcRecord> SearchOpportunities(string SearchValue)
         {
-            var lOppos = new List<RpcRecord>();
             RpcContext context = new RpcContext(this._OdooConnection, "crm.lead");
             // The search value is compared as a partner id, not as a name, so it must hold a valid
             // contact id.
-            context.RpcFilter.Equal("partner_id.id", (SearchValue));
-            lOppos = context.Execute().ToList();
-            return lOppos;
+            context.RpcFilter.Equal("partner_id.id", SearchValue);
+            return context.Execute().ToList();
         }
         public List<RpcRecord> GetOpportunitiesByContactID(int ContactId)
         {
@@ -53,23 +51,21 @@ namespace SOLRINEX.OdooAPI
         }
         public List<RpcRecord> GetStagesByTeam(int TeamId)
         {
-            var lTeams = new List<RpcRecord>();
-            
             RpcContext context = new RpcContext(this._OdooConnection, "crm.stage");
-            lTeams = context.Execute().ToList();
-            for (var i = lTeams.Count - 1; i >= 0; i--)
+            var lStages = context.Execute().ToList();
+            for (var i = lStages.Count - 1; i >= 0; i--)
             {
-                var oRecord = lTeams[i];
+                var oRecord = lStages[i];
                 // Stages with no team are shared and kept for every team; only stages tied to a
                 // different team are removed.
                 if (oRecord.GetField("team_id", null).Value != null)
                 {
-                    var foundCompany = (object[])oRecord.GetField("team_id", null).Value;
-                    if (int.Parse(foundCompany[0].ToString()) != TeamId)
-                        lTeams.RemoveAt(i);
+                    var foundTeam = (object[])oRecord.GetField("team_id", null).Value;
+                    if (int.Parse(foundTeam[0].ToString()) != TeamId)
+                        lStages.RemoveAt(i);
                 }
             }
-            return lTeams;
+            return lStages;
         }
 
         public RpcRecord GetStagesById(int StageId)

@@ -30,7 +30,7 @@ namespace SOLRINEX.OdooAPI
             });
             // Logging in happens inside the RpcConnection constructor because ImmediateLogin is
             // true, so a UserID of zero or less here marks the connection as failed.
-            ConnectionOK = RpcConnection.UserID > 0 ? true : false;
+            ConnectionOK = RpcConnection.UserID > 0;
         }
         public int GetUserCount()
         {
@@ -56,12 +56,10 @@ namespace SOLRINEX.OdooAPI
         }
         public string GetStateCode(int StateId)
         {
-            List<RpcRecord> lStates = new List<RpcRecord>();
             RpcContext context = new RpcContext(this.RpcConnection, "res.country.state");
             context.RpcFilter.Equal("id", StateId);
-            lStates = context.Execute().ToList();
             // No state with this id gives an empty code.
-            return lStates.FirstOrDefault()?.GetField("code", null).Value.ToString() ?? "";
+            return context.Execute().ToList().FirstOrDefault()?.GetField("code", null).Value.ToString() ?? "";
         }
         public int GetCurrentUser()
         {

@@ -108,13 +108,11 @@ namespace SOLRINEX.OdooAPI
         public int GetParentID(string ParentName)
         {
             // Get the new Parent Company ID
-            List<RpcRecord> lParentCompany = new List<RpcRecord>();
             RpcContext context = new RpcContext(this._OdooConnection, "res.partner");
             // ILike may match several companies; the first one returned is used, and no match
             // throws.
             context.RpcFilter.And().Equal("is_company", "True").ILike("name", ParentName);
-            lParentCompany = context.Execute().ToList();
-            return int.Parse(lParentCompany.FirstOrDefault().GetField("id", null).Value.ToString());
+            return int.Parse(context.Execute().ToList().FirstOrDefault().GetField("id", null).Value.ToString());
         }
         public RpcRecord GetContactById(int ContactId)
         {
@@ -141,9 +139,7 @@ namespace SOLRINEX.OdooAPI
             // The field list comes from the record with id 1, so it throws if that record cannot
             // be read.
             context.RpcFilter.Equal("id", 1);
-            var lRecords = context.Execute().ToList();
-            var lFields = lRecords.FirstOrDefault();
-            return lFields.GetFields().ToList();
+            return context.Execute().ToList().FirstOrDefault().GetFields().ToList();
         }
     }
 

@@ -15,13 +15,13 @@ namespace SOLRINEX.OdooAPI
         public RpcRecord GetQuotation(int QuoteId)
         {
             RpcContext context = new RpcContext(this._OdooConnection, "sale.order");
-            context.RpcFilter.Equal("id", (QuoteId));
+            context.RpcFilter.Equal("id", QuoteId);
             return context.Execute().ToList().FirstOrDefault();
         }
         public List<RpcRecord> GetQuoteLines(int QuoteId)
         {
             RpcContext context = new RpcContext(this._OdooConnection, "sale.order.line");
-            context.RpcFilter.Equal("order_id", (QuoteId));
+            context.RpcFilter.Equal("order_id", QuoteId);
             return context.Execute().ToList();
         }
         public List<RpcRecord> GetQuotes(int ContactId, int OpportunityId)
@@ -41,9 +41,9 @@ namespace SOLRINEX.OdooAPI
                     var Opp = 0;
                     if (quote.GetField("opportunity_id", null).Value != null)
                     {
-                        var lObj = (object[])quote.GetField("opportunity_id", null).Value;
+                        var opportunity = (object[])quote.GetField("opportunity_id", null).Value;
                         // The opportunity link is an [id, name] array; only the id is compared.
-                        Opp = Convert.ToInt32(lObj[0]);
+                        Opp = Convert.ToInt32(opportunity[0]);
                     }
 
                     if (Opp != OpportunityId) q.RemoveAt(i);
