@@ -6,7 +6,7 @@ using Xunit;
 
 namespace VeldaTro.Tests
 {
-    /// <summary>The Odoo classes (003) through their XML-RPC client against the stand-in.</summary>
+    /// <summary>The Odoo classes (SOLRINEX.OdooAPI) through their XML-RPC client against the stand-in.</summary>
     public class OdooTests : IClassFixture<CrmServerFixture>
     {
         private const string Database = "acme", Login = "alice@acme.example", ApiKey = "c84e34bf2f69a641dc567ac9c81113a24b28a5e9";
