@@ -360,10 +360,10 @@ namespace SelleTo
             }
             set
             {
-                // The enum is cast through int to short so the host receives the same numeric id
+                // The enum is cast to short so the host receives the same numeric id
                 // the getter parses back; an enum value outside the short range would be truncated
                 // by this cast.
-                short cmid = (short)(int)value;
+                short cmid = (short)value;
                 // The last argument is false for every header write in this class, so CMID is set
                 // the same way as the plain text fields.
                 _QWApp.DocFunctions.SetDocumentHeaderValue("CMID", cmid.ToString(), false);

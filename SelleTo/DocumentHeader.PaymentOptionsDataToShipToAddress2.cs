@@ -6,14 +6,14 @@ namespace SelleTo
 public partial class DocumentHeader
 {
 	/// <summary>
-	/// Every header value comes back as an object and is cast to string. The cast throws if the
-	/// host returns a non-string type, and passes a null through unchanged.
+	/// Every header value comes back as a string and is passed on as the host returns it, a null
+	/// included.
 	/// </summary>
 	public string PaymentOptionsData
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("PaymentOptionsData");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("PaymentOptionsData");
 		}
 		set
 		{
@@ -29,7 +29,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (short)short.Parse((string)_QWApp.DocFunctions.GetDocumentHeaderValue("PeerReviewRequestedMethod"));
+			return short.Parse(_QWApp.DocFunctions.GetDocumentHeaderValue("PeerReviewRequestedMethod"));
 		}
 		set
 		{
@@ -56,7 +56,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("PreparedBy");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("PreparedBy");
 		}
 		set
 		{
@@ -73,7 +73,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return double.Parse((string)_QWApp.DocFunctions.GetDocumentHeaderValue("ProfitAmount"));
+			return double.Parse(_QWApp.DocFunctions.GetDocumentHeaderValue("ProfitAmount"));
 		}
 		set
 		{
@@ -85,7 +85,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ProjectNo");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("ProjectNo");
 		}
 		set
 		{
@@ -102,7 +102,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return bool.Parse((string)_QWApp.DocFunctions.GetDocumentHeaderValue("PSTIsCompounded"));
+			return bool.Parse(_QWApp.DocFunctions.GetDocumentHeaderValue("PSTIsCompounded"));
 		}
 		set
 		{
@@ -114,7 +114,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("PurchasingNotes");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("PurchasingNotes");
 		}
 		set
 		{
@@ -138,7 +138,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("QuoteValetDocumentID");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("QuoteValetDocumentID");
 		}
 		set
 		{
@@ -150,7 +150,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (short)short.Parse((string)_QWApp.DocFunctions.GetDocumentHeaderValue("QuoteValetStatusCode"));
+			return short.Parse(_QWApp.DocFunctions.GetDocumentHeaderValue("QuoteValetStatusCode"));
 		}
 		set
 		{
@@ -162,7 +162,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("RecGUID");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("RecGUID");
 		}
 		set
 		{
@@ -186,7 +186,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (short)short.Parse((string)_QWApp.DocFunctions.GetDocumentHeaderValue("RefuseSync"));
+			return short.Parse(_QWApp.DocFunctions.GetDocumentHeaderValue("RefuseSync"));
 		}
 		set
 		{
@@ -198,7 +198,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("Region");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("Region");
 		}
 		set
 		{
@@ -214,7 +214,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (Guid)Guid.Parse((string)_QWApp.DocFunctions.GetDocumentHeaderValue("ReplicationID"));
+			return Guid.Parse(_QWApp.DocFunctions.GetDocumentHeaderValue("ReplicationID"));
 		}
 		set
 		{
@@ -226,7 +226,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("Result");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("Result");
 		}
 		set
 		{
@@ -238,7 +238,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("RevisionMasterDocNo");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("RevisionMasterDocNo");
 		}
 		set
 		{
@@ -250,7 +250,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SalesRep");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("SalesRep");
 		}
 		set
 		{
@@ -262,7 +262,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ServiceRep");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("ServiceRep");
 		}
 		set
 		{
@@ -289,7 +289,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return double.Parse((string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShippingAmount"));
+			return double.Parse(_QWApp.DocFunctions.GetDocumentHeaderValue("ShippingAmount"));
 		}
 		set
 		{
@@ -301,7 +301,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return double.Parse((string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShippingCost"));
+			return double.Parse(_QWApp.DocFunctions.GetDocumentHeaderValue("ShippingCost"));
 		}
 		set
 		{
@@ -313,7 +313,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShippingPricingMethod");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("ShippingPricingMethod");
 		}
 		set
 		{
@@ -325,7 +325,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToAddress1");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToAddress1");
 		}
 		set
 		{
@@ -337,7 +337,7 @@ public partial class DocumentHeader
 	{
 		get
 		{
-			return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToAddress2");
+			return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToAddress2");
 		}
 		set
 		{

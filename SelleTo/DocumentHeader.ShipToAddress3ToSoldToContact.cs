@@ -15,9 +15,8 @@ namespace SelleTo
             // row can differ if the document changed in between.
             get
             {
-                // The cast passes null through unchanged. It throws InvalidCastException if the
-                // application returns a non-null value that is not a string.
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToAddress3");
+                // The string the application returns is passed on unchanged, a null included.
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToAddress3");
             }
             // The value goes to the application as given, including null or an empty string. No
             // check or trimming happens here.
@@ -37,7 +36,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToCity");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToCity");
             }
             set
             {
@@ -55,7 +54,7 @@ namespace SelleTo
             {
                 // Like the other getters, this returns whatever the application holds. An unset
                 // link is not turned into a default id here.
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToCMContactRecID");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToCMContactRecID");
             }
             set
             {
@@ -69,7 +68,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToCMCompanyRecID");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToCMCompanyRecID");
             }
             set
             {
@@ -81,7 +80,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToCMSecondaryContactRecID");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToCMSecondaryContactRecID");
             }
             set
             {
@@ -97,7 +96,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToNotes");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToNotes");
             }
             set
             {
@@ -109,7 +108,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToCompany");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToCompany");
             }
             set
             {
@@ -121,7 +120,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToContact");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToContact");
             }
             set
             {
@@ -133,7 +132,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToCountry");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToCountry");
             }
             set
             {
@@ -145,7 +144,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToDepartment");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToDepartment");
             }
             set
             {
@@ -160,7 +159,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToEmail");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToEmail");
             }
             set
             {
@@ -172,7 +171,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToFax");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToFax");
             }
             set
             {
@@ -188,7 +187,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToFaxExt");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToFaxExt");
             }
             set
             {
@@ -200,7 +199,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToMobile");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToMobile");
             }
             set
             {
@@ -212,7 +211,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToPhone");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToPhone");
             }
             set
             {
@@ -227,7 +226,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToPhoneExt");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToPhoneExt");
             }
             set
             {
@@ -239,7 +238,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToPostalCode");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToPostalCode");
             }
             set
             {
@@ -251,7 +250,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToState");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToState");
             }
             set
             {
@@ -263,7 +262,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipToTitle");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipToTitle");
             }
             set
             {
@@ -279,7 +278,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("ShipVia");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("ShipVia");
             }
             set
             {
@@ -295,7 +294,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToAccountNumber");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToAccountNumber");
             }
             set
             {
@@ -307,7 +306,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToAddress1");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToAddress1");
             }
             set
             {
@@ -319,7 +318,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToAddress2");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToAddress2");
             }
             set
             {
@@ -331,7 +330,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToAddress3");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToAddress3");
             }
             set
             {
@@ -343,7 +342,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCity");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCity");
             }
             set
             {
@@ -359,7 +358,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMContactRecID");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMContactRecID");
             }
             set
             {
@@ -371,7 +370,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMCallRecID");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMCallRecID");
             }
             set
             {
@@ -383,7 +382,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMCompOppRecID");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMCompOppRecID");
             }
             set
             {
@@ -395,7 +394,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMCounterpartRecID");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMCounterpartRecID");
             }
             set
             {
@@ -407,7 +406,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMLinkRecID");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMLinkRecID");
             }
             set
             {
@@ -419,7 +418,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMOppRecID");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMOppRecID");
             }
             set
             {
@@ -431,7 +430,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMQuoteRecID");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMQuoteRecID");
             }
             set
             {
@@ -447,7 +446,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMReferralAccountNo");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMReferralAccountNo");
             }
             set
             {
@@ -459,7 +458,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMCompanyRecID");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMCompanyRecID");
             }
             set
             {
@@ -471,7 +470,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMSecondaryContactRecID");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCMSecondaryContactRecID");
             }
             set
             {
@@ -483,7 +482,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToNotes");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToNotes");
             }
             set
             {
@@ -499,7 +498,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCompany");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToCompany");
             }
             set
             {
@@ -515,7 +514,7 @@ namespace SelleTo
         {
             get
             {
-                return (string)_QWApp.DocFunctions.GetDocumentHeaderValue("SoldToContact");
+                return _QWApp.DocFunctions.GetDocumentHeaderValue("SoldToContact");
             }
             set
             {
