@@ -568,10 +568,10 @@ namespace SOLRINEX.VeldaTro
             foreach (LostReason s in _lostReasons)
             {
                
-                DataRow LostResaonRow = _LostReasonsTab.NewRow();
-                LostResaonRow["id"] = s.Id;
-                LostResaonRow["name"] = s.Name;
-                _LostReasonsTab.Rows.Add(LostResaonRow);
+                DataRow LostReasonRow = _LostReasonsTab.NewRow();
+                LostReasonRow["id"] = s.Id;
+                LostReasonRow["name"] = s.Name;
+                _LostReasonsTab.Rows.Add(LostReasonRow);
             }
         }
 
