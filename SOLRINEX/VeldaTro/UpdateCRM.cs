@@ -1360,7 +1360,7 @@ namespace SOLRINEX.VeldaTro
                                 row["StringValue"] = _dh.TotalCost == 0 ? string.Empty : currencyValue.ToString();
                                 row["DecimalValue"] = currencyValue;
                             }
-                            else if (decimal.TryParse((string)_QWAPP.DocFunctions.GetDocumentHeaderValue(row["QuoteWerksField"].ToString()), NumberStyles.Any, CultureInfo.InvariantCulture, out currencyValue))
+                            else if (decimal.TryParse(_QWAPP.DocFunctions.GetDocumentHeaderValue(row["QuoteWerksField"].ToString()), NumberStyles.Any, CultureInfo.InvariantCulture, out currencyValue))
                             {
                                 row["StringValue"] = currencyValue == 0 ? string.Empty : currencyValue.ToString();
                                 row["DecimalValue"] = currencyValue;
@@ -1368,7 +1368,7 @@ namespace SOLRINEX.VeldaTro
                             break;
                         case qwType.qwDate:
                             DateTime dte;
-                            if (DateTime.TryParse((string)_QWAPP.DocFunctions.GetDocumentHeaderValue(row["QuoteWerksField"].ToString()),out dte))
+                            if (DateTime.TryParse(_QWAPP.DocFunctions.GetDocumentHeaderValue(row["QuoteWerksField"].ToString()),out dte))
                             {
                                 row["StringValue"] = dte.ToString("d");
                                 row["DateValue"] = dte;
