@@ -720,12 +720,12 @@ namespace SOLRINEX.VeldaTro
             {
                 if (_ActivitiesInitialised)
                 {
-                    dgvActivities.Columns["due_date"].Width = Convert.ToInt32(110);
-                    dgvActivities.Columns["Type"].Width = Convert.ToInt32(65);
+                    dgvActivities.Columns["due_date"].Width = 110;
+                    dgvActivities.Columns["Type"].Width = 65;
                     // Subject takes the width left after the fixed columns, which total 240 (110 +
                     // 65 + 65). With the designer width of 443, Subject is 203.
-                    dgvActivities.Columns["Subject"].Width = Convert.ToInt32(this.dgvActivities.Width - 240);
-                    dgvActivities.Columns["Completed"].Width = Convert.ToInt32(65);
+                    dgvActivities.Columns["Subject"].Width = this.dgvActivities.Width - 240;
+                    dgvActivities.Columns["Completed"].Width = 65;
                 }
                 
             }
