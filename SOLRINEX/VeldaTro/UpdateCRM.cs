@@ -927,7 +927,7 @@ namespace SOLRINEX.VeldaTro
                         deal.ExpectedCloseDate = dteCloseDate.Value;
 
                     if (_crmManager.ProbabilityEnabled && cmbProbability.Text != "")
-                        deal.Probability = int.Parse(cmbProbability.Text.ToString());
+                        deal.Probability = int.Parse(cmbProbability.Text);
                     // The text is parsed as current-culture currency, matching what
                     // txtDealValue_Leave and GetQuoteTotal write. In en-US, "$1,234.50" gives
                     // 1234.50. A blank value creates the deal with value 0.
@@ -1026,7 +1026,7 @@ namespace SOLRINEX.VeldaTro
                         deal.Status = DealOppStatus.open;
                         if (cmbProbability.Text != string.Empty && cmbProbability.Enabled)
                         {
-                            deal.Probability = int.Parse(cmbProbability.Text.ToString());
+                            deal.Probability = int.Parse(cmbProbability.Text);
                         }
                     }
 
