@@ -869,16 +869,16 @@ namespace SOLRINEX.VeldaTro
                     ? await _crmManager.GetMappedFields(datalink, CompanyId, ContactId, DealId, cancellationTokenSource.Token)
                     : new List<Mapping>();
 
-                foreach (Mapping Mapping in Mappings)
+                foreach (Mapping mapping in Mappings)
                 {
                     System.Data.DataRow dr = _MappedFields.NewRow();
-                    dr["Action"] = Mapping.Action;
-                    dr["QuoteWerksField"] = Mapping.QuoteWerksField;
-                    dr["QuoteWerksLabel"] = Mapping.QuoteWerksLabel;
-                    dr["DataType"] = Mapping.DataType;
-                    dr["StringValue"] = Mapping.StringValue;
-                    dr["DecimalValue"] = Mapping.DecimalValue;
-                    dr["DateValue"] = Mapping.DateValue;
+                    dr["Action"] = mapping.Action;
+                    dr["QuoteWerksField"] = mapping.QuoteWerksField;
+                    dr["QuoteWerksLabel"] = mapping.QuoteWerksLabel;
+                    dr["DataType"] = mapping.DataType;
+                    dr["StringValue"] = mapping.StringValue;
+                    dr["DecimalValue"] = mapping.DecimalValue;
+                    dr["DateValue"] = mapping.DateValue;
 
                     _MappedFields.Rows.Add(dr);
                 }
