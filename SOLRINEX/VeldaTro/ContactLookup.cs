@@ -940,10 +940,10 @@ namespace SOLRINEX.VeldaTro
                     
                     // The integration data is rebuilt from its current value with the linked CRM
                     // name and the deal's hidden cc_email column, then written back.
-                    IntegrationData id = new IntegrationData(_dh.IntegrationData, _crmManager.CRM);
-                    id.LinkedCRM = _crmManager.CRM.ToString();
-                    id.cc_email = dgvDeals.SelectedRows[0].Cells["cc_email"].Value.ToString();
-                    _dh.IntegrationData = id.Value; // new json value
+                    IntegrationData integrationData = new IntegrationData(_dh.IntegrationData, _crmManager.CRM);
+                    integrationData.LinkedCRM = _crmManager.CRM.ToString();
+                    integrationData.cc_email = dgvDeals.SelectedRows[0].Cells["cc_email"].Value.ToString();
+                    _dh.IntegrationData = integrationData.Value; // new json value
                 }
                 else
                 { _dh.SoldToCMOppRecID = sDealId; }
