@@ -310,16 +310,16 @@ namespace SOLRINEX.VeldaTro
 
         private void btnClose_Click(object sender, EventArgs e)
         {
-            UserSettings tgSettings = new UserSettings(_QWApp, _crmManager.CRMName);
+            UserSettings userSettings = new UserSettings(_QWApp, _crmManager.CRMName);
             // LastSearch is stored only when the default search is Last. The constructor's default
             // branch reads it back to choose Person or Organization.
-            if (tgSettings.DefaultSearch == DefaultSearch.LastSearch)
+            if (userSettings.DefaultSearch == DefaultSearch.LastSearch)
             {
-                tgSettings.LastSearch = rbOrganization.Checked
+                userSettings.LastSearch = rbOrganization.Checked
                     ? LookupType.Company
                     : LookupType.Contact;
 
-                tgSettings.Save();
+                userSettings.Save();
             }
 
             // Cancelling ends pending address and mapped-field loads. Their
