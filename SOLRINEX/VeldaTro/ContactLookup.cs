@@ -1099,7 +1099,7 @@ namespace SOLRINEX.VeldaTro
             { btnBillTo.Location = new Point(btnAll.Location.X - btnBillTo.Width - 6, btnBillTo.Location.Y); }
         }
 
-        private void dgvMappedFields_SelctionChanged(object sender, EventArgs e)
+        private void dgvMappedFields_SelectionChanged(object sender, EventArgs e)
         {
             // Clearing on every change keeps this grid display-only, so no mapped-field row stays
             // selected.
@@ -1625,7 +1625,7 @@ namespace SOLRINEX.VeldaTro
             dgvMappedFields.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             dgvMappedFields.Size = new System.Drawing.Size(490, 114);
             dgvMappedFields.TabIndex = 15;
-            dgvMappedFields.SelectionChanged += new System.EventHandler(dgvMappedFields_SelctionChanged);
+            dgvMappedFields.SelectionChanged += new System.EventHandler(dgvMappedFields_SelectionChanged);
             // 
             // tabDetails
             // 
