@@ -1114,7 +1114,7 @@ namespace SOLRINEX.VeldaTro
         {
             foreach (System.Data.DataRow Row in _MappedFields.Rows)
             {
-                if (UpdateMappedField(contactType, Row["Action"].ToString()))
+                if (MappedFieldApplies(contactType, Row["Action"].ToString()))
                 {
                     // Row["DataType"] holds a boxed qwType because InitialiseMappedFieldsTable
                     // types that column as qwType. A DBNull or any other value falls to default
@@ -1158,7 +1158,7 @@ namespace SOLRINEX.VeldaTro
         /// <summary>
         /// Decides whether a mapped field applies to the section being filled.
         /// </summary>
-        private bool UpdateMappedField(QuoteWerks.ContactType contactType, string Action)
+        private bool MappedFieldApplies(QuoteWerks.ContactType contactType, string Action)
         {
             if (Action == "RetrieveAddress")
             { return true; }
