@@ -1309,7 +1309,7 @@ namespace SOLRINEX.VeldaTro
             // The tip shows for 2000 ms each time the box gets focus.
             int showNotificationDuration = 2000;
 
-            importantText.Show(_crmManager.ResourceManager.GetString("txtSearchToolTip"), sItem, showNotificationDuration);
+            ttSearchField.Show(_crmManager.ResourceManager.GetString("txtSearchToolTip"), sItem, showNotificationDuration);
         }
 
         private void btnClearDeals_Click(object sender, EventArgs e)
@@ -1405,7 +1405,7 @@ namespace SOLRINEX.VeldaTro
             tabpgFields = new System.Windows.Forms.TabPage();
             btnClearDeals = new System.Windows.Forms.Button();
             lblProcessingMessage = new System.Windows.Forms.Label();
-            importantText = new System.Windows.Forms.ToolTip(components);
+            ttSearchField = new System.Windows.Forms.ToolTip(components);
             ((System.ComponentModel.ISupportInitialize)dgvContactList).BeginInit();
             cnmuContactList.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)dgvAddressList).BeginInit();
@@ -1800,7 +1800,7 @@ namespace SOLRINEX.VeldaTro
         private System.Windows.Forms.ToolStripMenuItem tsmiOpenCompany;
         private System.Windows.Forms.ToolStripMenuItem tsmiOpenContact;
         private System.Windows.Forms.Label lblProcessingMessage;
-        private System.Windows.Forms.ToolTip importantText;
+        private System.Windows.Forms.ToolTip ttSearchField;
 
         #endregion ContactLookup_SuppliedWindowGenerateCode
     }
