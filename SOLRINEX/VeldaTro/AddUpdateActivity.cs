@@ -245,25 +245,25 @@ namespace SOLRINEX.VeldaTro
                 }
                 else
                 {
-                    Activity NewActivity = new Activity();
-                    NewActivity.Id = ActivityID;
-                    NewActivity.Title = txtActivitySubject.Text;
-                    NewActivity.Type = cmbActivityType.Text;
+                    Activity EditedActivity = new Activity();
+                    EditedActivity.Id = ActivityID;
+                    EditedActivity.Title = txtActivitySubject.Text;
+                    EditedActivity.Type = cmbActivityType.Text;
                     // An assignee must be selected. SelectedValue is null when nothing is
                     // selected, and the resulting exception goes to the catch below.
-                    NewActivity.AssigneeId = int.Parse(cmbAssignTo.SelectedValue.ToString());
+                    EditedActivity.AssigneeId = int.Parse(cmbAssignTo.SelectedValue.ToString());
                     // The assigned date is in UTC, while the due date is the picker's local time.
-                    NewActivity.AssignedDate = DateTime.UtcNow;
+                    EditedActivity.AssignedDate = DateTime.UtcNow;
                     // The date picker carries both date and time. DueTimeSet tells the CRM whether
                     // the time part counts.
-                    NewActivity.DueDate = dteActivityDate.Value;
-                    NewActivity.DueTimeSet = !chkNoTime.Checked;
+                    EditedActivity.DueDate = dteActivityDate.Value;
+                    EditedActivity.DueTimeSet = !chkNoTime.Checked;
                     // If days, hours and minutes are all zero, no duration is sent. For example, 0
                     // d 1 h 15 m becomes 01:15:00.
-                    NewActivity.duration = (numDurationDays.Value + numDurationHours.Value + numDurationMinutes.Value > 0 ? (TimeSpan?)new TimeSpan((int)numDurationDays.Value, (int)numDurationHours.Value, (int)numDurationMinutes.Value, 0) : null);
-                    NewActivity.Note = txtActivityNote.Text;
-                    NewActivity.Done = chkBoxMarkAsDone.Checked;
-                    if (await _crmManager.EditActivity(NewActivity, cancellationTokenSource.Token))
+                    EditedActivity.duration = (numDurationDays.Value + numDurationHours.Value + numDurationMinutes.Value > 0 ? (TimeSpan?)new TimeSpan((int)numDurationDays.Value, (int)numDurationHours.Value, (int)numDurationMinutes.Value, 0) : null);
+                    EditedActivity.Note = txtActivityNote.Text;
+                    EditedActivity.Done = chkBoxMarkAsDone.Checked;
+                    if (await _crmManager.EditActivity(EditedActivity, cancellationTokenSource.Token))
                     {
                         MessageController.ShowMessage(this, _crmManager.ResourceManager.GetString("txtActivityEditSuccess"), "");
                     }
