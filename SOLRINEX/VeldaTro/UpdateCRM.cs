@@ -1310,7 +1310,6 @@ namespace SOLRINEX.VeldaTro
             {
                 _MappedFields.Rows.Clear();
                 DataLink dataLink = new DataLink(_QWAPP, _crmManager);
-                List<Mapping> mappings = new List<Mapping> { };
                 foreach (DataRow dr in dataLink.MappingTable.Select("Action = 'SaveDocument'")
                                                             .OrderBy(e => e["CRMEntity"])
                                                             .ToArray())
