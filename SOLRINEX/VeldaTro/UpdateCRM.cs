@@ -1447,7 +1447,7 @@ namespace SOLRINEX.VeldaTro
 
         private void chkAltCurrency_CheckedChanged(object sender, EventArgs e)
         {
-            lblQuoteTotal.Text = chkAltCurrency.Checked ? "Quote Total(" + _dh.AlternateCurrency + ")" : lblQuoteTotal.Text = "Quote Total";
+            lblQuoteTotal.Text = chkAltCurrency.Checked ? "Quote Total(" + _dh.AlternateCurrency + ")" : "Quote Total";
             txtQuoteTotal.Text = GetQuoteTotal();
             lblDealValue.Text = chkAltCurrency.Checked ? "Deal Value(" + _dh.AlternateCurrency + ")" : "Deal Value";
         }
