@@ -310,16 +310,16 @@ namespace SOLRINEX.VeldaTro
 
         private void btnClose_Click(object sender, EventArgs e)
         {
-            UserSettings tgSettings = new UserSettings(_QWApp, _crmManager.CRMName);
+            UserSettings userSettings = new UserSettings(_QWApp, _crmManager.CRMName);
             // LastSearch is stored only when the default search is Last. The constructor's default
             // branch reads it back to choose Person or Organization.
-            if (tgSettings.DefaultSearch == DefaultSearch.LastSearch)
+            if (userSettings.DefaultSearch == DefaultSearch.LastSearch)
             {
-                tgSettings.LastSearch = rbOrganization.Checked
+                userSettings.LastSearch = rbOrganization.Checked
                     ? LookupType.Company
                     : LookupType.Contact;
 
-                tgSettings.Save();
+                userSettings.Save();
             }
 
             // Cancelling ends pending address and mapped-field loads. Their
@@ -869,16 +869,16 @@ namespace SOLRINEX.VeldaTro
                     ? await _crmManager.GetMappedFields(datalink, CompanyId, ContactId, DealId, cancellationTokenSource.Token)
                     : new List<Mapping>();
 
-                foreach (Mapping Mapping in Mappings)
+                foreach (Mapping mapping in Mappings)
                 {
                     System.Data.DataRow dr = _MappedFields.NewRow();
-                    dr["Action"] = Mapping.Action;
-                    dr["QuoteWerksField"] = Mapping.QuoteWerksField;
-                    dr["QuoteWerksLabel"] = Mapping.QuoteWerksLabel;
-                    dr["DataType"] = Mapping.DataType;
-                    dr["StringValue"] = Mapping.StringValue;
-                    dr["DecimalValue"] = Mapping.DecimalValue;
-                    dr["DateValue"] = Mapping.DateValue;
+                    dr["Action"] = mapping.Action;
+                    dr["QuoteWerksField"] = mapping.QuoteWerksField;
+                    dr["QuoteWerksLabel"] = mapping.QuoteWerksLabel;
+                    dr["DataType"] = mapping.DataType;
+                    dr["StringValue"] = mapping.StringValue;
+                    dr["DecimalValue"] = mapping.DecimalValue;
+                    dr["DateValue"] = mapping.DateValue;
 
                     _MappedFields.Rows.Add(dr);
                 }
@@ -940,10 +940,10 @@ namespace SOLRINEX.VeldaTro
                     
                     // The integration data is rebuilt from its current value with the linked CRM
                     // name and the deal's hidden cc_email column, then written back.
-                    IntegrationData id = new IntegrationData(_dh.IntegrationData, _crmManager.CRM);
-                    id.LinkedCRM = _crmManager.CRM.ToString();
-                    id.cc_email = dgvDeals.SelectedRows[0].Cells["cc_email"].Value.ToString();
-                    _dh.IntegrationData = id.Value; // new json value
+                    IntegrationData integrationData = new IntegrationData(_dh.IntegrationData, _crmManager.CRM);
+                    integrationData.LinkedCRM = _crmManager.CRM.ToString();
+                    integrationData.cc_email = dgvDeals.SelectedRows[0].Cells["cc_email"].Value.ToString();
+                    _dh.IntegrationData = integrationData.Value; // new json value
                 }
                 else
                 { _dh.SoldToCMOppRecID = sDealId; }
@@ -1099,7 +1099,7 @@ namespace SOLRINEX.VeldaTro
             { btnBillTo.Location = new Point(btnAll.Location.X - btnBillTo.Width - 6, btnBillTo.Location.Y); }
         }
 
-        private void dgvMappedFields_SelctionChanged(object sender, EventArgs e)
+        private void dgvMappedFields_SelectionChanged(object sender, EventArgs e)
         {
             // Clearing on every change keeps this grid display-only, so no mapped-field row stays
             // selected.
@@ -1114,7 +1114,7 @@ namespace SOLRINEX.VeldaTro
         {
             foreach (System.Data.DataRow Row in _MappedFields.Rows)
             {
-                if (UpdateMappedField(contactType, Row["Action"].ToString()))
+                if (MappedFieldApplies(contactType, Row["Action"].ToString()))
                 {
                     // Row["DataType"] holds a boxed qwType because InitialiseMappedFieldsTable
                     // types that column as qwType. A DBNull or any other value falls to default
@@ -1158,7 +1158,7 @@ namespace SOLRINEX.VeldaTro
         /// <summary>
         /// Decides whether a mapped field applies to the section being filled.
         /// </summary>
-        private bool UpdateMappedField(QuoteWerks.ContactType contactType, string Action)
+        private bool MappedFieldApplies(QuoteWerks.ContactType contactType, string Action)
         {
             if (Action == "RetrieveAddress")
             { return true; }
@@ -1309,7 +1309,7 @@ namespace SOLRINEX.VeldaTro
             // The tip shows for 2000 ms each time the box gets focus.
             int showNotificationDuration = 2000;
 
-            importantText.Show(_crmManager.ResourceManager.GetString("txtSearchToolTip"), sItem, showNotificationDuration);
+            ttSearchField.Show(_crmManager.ResourceManager.GetString("txtSearchToolTip"), sItem, showNotificationDuration);
         }
 
         private void btnClearDeals_Click(object sender, EventArgs e)
@@ -1405,7 +1405,7 @@ namespace SOLRINEX.VeldaTro
             tabpgFields = new System.Windows.Forms.TabPage();
             btnClearDeals = new System.Windows.Forms.Button();
             lblProcessingMessage = new System.Windows.Forms.Label();
-            importantText = new System.Windows.Forms.ToolTip(components);
+            ttSearchField = new System.Windows.Forms.ToolTip(components);
             ((System.ComponentModel.ISupportInitialize)dgvContactList).BeginInit();
             cnmuContactList.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)dgvAddressList).BeginInit();
@@ -1625,7 +1625,7 @@ namespace SOLRINEX.VeldaTro
             dgvMappedFields.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             dgvMappedFields.Size = new System.Drawing.Size(490, 114);
             dgvMappedFields.TabIndex = 15;
-            dgvMappedFields.SelectionChanged += new System.EventHandler(dgvMappedFields_SelctionChanged);
+            dgvMappedFields.SelectionChanged += new System.EventHandler(dgvMappedFields_SelectionChanged);
             // 
             // tabDetails
             // 
@@ -1800,7 +1800,7 @@ namespace SOLRINEX.VeldaTro
         private System.Windows.Forms.ToolStripMenuItem tsmiOpenCompany;
         private System.Windows.Forms.ToolStripMenuItem tsmiOpenContact;
         private System.Windows.Forms.Label lblProcessingMessage;
-        private System.Windows.Forms.ToolTip importantText;
+        private System.Windows.Forms.ToolTip ttSearchField;
 
         #endregion ContactLookup_SuppliedWindowGenerateCode
     }

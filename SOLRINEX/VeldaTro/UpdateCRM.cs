@@ -568,10 +568,10 @@ namespace SOLRINEX.VeldaTro
             foreach (LostReason s in _lostReasons)
             {
                
-                DataRow LostResaonRow = _LostReasonsTab.NewRow();
-                LostResaonRow["id"] = s.Id;
-                LostResaonRow["name"] = s.Name;
-                _LostReasonsTab.Rows.Add(LostResaonRow);
+                DataRow LostReasonRow = _LostReasonsTab.NewRow();
+                LostReasonRow["id"] = s.Id;
+                LostReasonRow["name"] = s.Name;
+                _LostReasonsTab.Rows.Add(LostReasonRow);
             }
         }
 
@@ -720,12 +720,12 @@ namespace SOLRINEX.VeldaTro
             {
                 if (_ActivitiesInitialised)
                 {
-                    dgvActivities.Columns["due_date"].Width = Convert.ToInt32(110);
-                    dgvActivities.Columns["Type"].Width = Convert.ToInt32(65);
+                    dgvActivities.Columns["due_date"].Width = 110;
+                    dgvActivities.Columns["Type"].Width = 65;
                     // Subject takes the width left after the fixed columns, which total 240 (110 +
                     // 65 + 65). With the designer width of 443, Subject is 203.
-                    dgvActivities.Columns["Subject"].Width = Convert.ToInt32(this.dgvActivities.Width - 240);
-                    dgvActivities.Columns["Completed"].Width = Convert.ToInt32(65);
+                    dgvActivities.Columns["Subject"].Width = this.dgvActivities.Width - 240;
+                    dgvActivities.Columns["Completed"].Width = 65;
                 }
                 
             }
@@ -927,7 +927,7 @@ namespace SOLRINEX.VeldaTro
                         deal.ExpectedCloseDate = dteCloseDate.Value;
 
                     if (_crmManager.ProbabilityEnabled && cmbProbability.Text != "")
-                        deal.Probability = int.Parse(cmbProbability.Text.ToString());
+                        deal.Probability = int.Parse(cmbProbability.Text);
                     // The text is parsed as current-culture currency, matching what
                     // txtDealValue_Leave and GetQuoteTotal write. In en-US, "$1,234.50" gives
                     // 1234.50. A blank value creates the deal with value 0.
@@ -1026,7 +1026,7 @@ namespace SOLRINEX.VeldaTro
                         deal.Status = DealOppStatus.open;
                         if (cmbProbability.Text != string.Empty && cmbProbability.Enabled)
                         {
-                            deal.Probability = int.Parse(cmbProbability.Text.ToString());
+                            deal.Probability = int.Parse(cmbProbability.Text);
                         }
                     }
 
@@ -1310,7 +1310,6 @@ namespace SOLRINEX.VeldaTro
             {
                 _MappedFields.Rows.Clear();
                 DataLink dataLink = new DataLink(_QWAPP, _crmManager);
-                List<Mapping> mappings = new List<Mapping> { };
                 foreach (DataRow dr in dataLink.MappingTable.Select("Action = 'SaveDocument'")
                                                             .OrderBy(e => e["CRMEntity"])
                                                             .ToArray())
@@ -1360,7 +1359,7 @@ namespace SOLRINEX.VeldaTro
                                 row["StringValue"] = _dh.TotalCost == 0 ? string.Empty : currencyValue.ToString();
                                 row["DecimalValue"] = currencyValue;
                             }
-                            else if (decimal.TryParse((string)_QWAPP.DocFunctions.GetDocumentHeaderValue(row["QuoteWerksField"].ToString()), NumberStyles.Any, CultureInfo.InvariantCulture, out currencyValue))
+                            else if (decimal.TryParse(_QWAPP.DocFunctions.GetDocumentHeaderValue(row["QuoteWerksField"].ToString()), NumberStyles.Any, CultureInfo.InvariantCulture, out currencyValue))
                             {
                                 row["StringValue"] = currencyValue == 0 ? string.Empty : currencyValue.ToString();
                                 row["DecimalValue"] = currencyValue;
@@ -1368,7 +1367,7 @@ namespace SOLRINEX.VeldaTro
                             break;
                         case qwType.qwDate:
                             DateTime dte;
-                            if (DateTime.TryParse((string)_QWAPP.DocFunctions.GetDocumentHeaderValue(row["QuoteWerksField"].ToString()),out dte))
+                            if (DateTime.TryParse(_QWAPP.DocFunctions.GetDocumentHeaderValue(row["QuoteWerksField"].ToString()),out dte))
                             {
                                 row["StringValue"] = dte.ToString("d");
                                 row["DateValue"] = dte;
@@ -1448,7 +1447,7 @@ namespace SOLRINEX.VeldaTro
 
         private void chkAltCurrency_CheckedChanged(object sender, EventArgs e)
         {
-            lblQuoteTotal.Text = chkAltCurrency.Checked ? "Quote Total(" + _dh.AlternateCurrency + ")" : lblQuoteTotal.Text = "Quote Total";
+            lblQuoteTotal.Text = chkAltCurrency.Checked ? "Quote Total(" + _dh.AlternateCurrency + ")" : "Quote Total";
             txtQuoteTotal.Text = GetQuoteTotal();
             lblDealValue.Text = chkAltCurrency.Checked ? "Deal Value(" + _dh.AlternateCurrency + ")" : "Deal Value";
         }
