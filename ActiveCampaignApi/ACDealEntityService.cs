@@ -38,13 +38,12 @@ namespace ActiveCampaignApi {
         }
 
         /// <summary>
-        /// Reads the "fieldValues" array that the deals/{id} response carries next to the deal. The
-        /// parameter is a deal id, whatever its name says.
+        /// Reads the "fieldValues" array that the deals/{id} response carries next to the deal.
         /// </summary>
-        public async Task<List<ACDealFieldValue>> GetCustomFieldsByID(int contact_id)
+        public async Task<List<ACDealFieldValue>> GetCustomFieldsByID(int dealId)
         {
             RestRequest request = new RestRequest("deals/{Id}");
-            request.AddParameter("Id", contact_id.ToString(), ParameterType.UrlSegment);
+            request.AddParameter("Id", dealId.ToString(), ParameterType.UrlSegment);
 
             JObject obj = JObject.Parse(await _client.ExecuteRequestWithoutSerialize(request));
             return JsonConvert.DeserializeObject<List<ACDealFieldValue>>(obj["fieldValues"].ToString(), Converter.Settings);
