@@ -42,7 +42,7 @@ namespace ActiveCampaignApi
             Sort sort = null)
         {
 
-            PaginatedResponse<TEntity> PaginatedResponse = new PaginatedResponse<TEntity>();
+            PaginatedResponse<TEntity> paginatedResponse = new PaginatedResponse<TEntity>();
 
             // Offset and limit always go in the query string. A sort adds orders[field]=direction.
             request.SetQueryParameter("limit", limit.ToString());
@@ -57,16 +57,16 @@ namespace ActiveCampaignApi
             // exactly.
             var jsonField = request.Resource;
 
-            PaginatedResponse.Data = JsonConvert.DeserializeObject<List<TEntity>>(response[jsonField].ToString(), Converter.Settings);
+            paginatedResponse.Data = JsonConvert.DeserializeObject<List<TEntity>>(response[jsonField].ToString(), Converter.Settings);
             // Both the list key and "meta" must exist in the response, or ToString throws a
             // NullReferenceException.
-            PaginatedResponse.Meta = JsonConvert.DeserializeObject<MetaInfo>(response["meta"].ToString(), Converter.Settings);
+            paginatedResponse.Meta = JsonConvert.DeserializeObject<MetaInfo>(response["meta"].ToString(), Converter.Settings);
 
             // With Total 45 and limit 20, offset 20 gives 45 > 40, so there is more; offset 40
             // gives 45 > 60, so that is the last page.
-            PaginatedResponse.MoreItemsInCollection = PaginatedResponse.Meta.Total > (offset + limit);
+            paginatedResponse.MoreItemsInCollection = paginatedResponse.Meta.Total > (offset + limit);
 
-            return PaginatedResponse;
+            return paginatedResponse;
         }
 
         /// <summary>
