@@ -147,9 +147,7 @@ namespace ActiveCampaignApi {
             request.AddParameter("contact", ContactId);
             request.AddParameter("status", "0");
 
-            var deal = await this.GetAllAsync(request, null);
-
-            return deal;
+            return await this.GetAllAsync(request, null);
         }
     }
 }

@@ -32,9 +32,7 @@ namespace ActiveCampaignApi
         protected async Task<IReadOnlyList<TEntity>> GetAllAsync(IRestRequest request)
         {
           // The result is whatever list the client deserializes from the whole response.
-          var response = await _client.ExecuteRequestAsync<List<TEntity>>(request);
-
-          return response;
+          return await _client.ExecuteRequestAsync<List<TEntity>>(request);
         }
 
     }
