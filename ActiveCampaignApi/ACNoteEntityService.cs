@@ -21,8 +21,6 @@ namespace ActiveCampaignApi
         public async Task<APIResult> AddNote(ACNote acNote)
         {
 
-            char[] charsToTrim = { ',' };
-
             String jsonFields = @"{""note"": { ";
             jsonFields += $"\"note\": {JsonConvert.ToString(acNote.Note)},";
             jsonFields += $"\"relid\": {acNote.Relid.ToString()},";
