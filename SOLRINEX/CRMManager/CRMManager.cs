@@ -185,7 +185,7 @@ namespace SOLRINEX.CRMManager
         /// <summary>
         /// Called when a form has disposed its token source, so no later request uses that token.
         /// </summary>
-        public void ClearCancellationToten()
+        public void ClearCancellationToken()
         {
             _token = CancellationToken.None;
         }

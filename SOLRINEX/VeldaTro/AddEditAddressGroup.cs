@@ -173,7 +173,7 @@ namespace SOLRINEX.VeldaTro
                 // then the dialog closes.
                 cancellationTokenSource.Cancel();
                 cancellationTokenSource.Dispose();
-                this._CRMManager.ClearCancellationToten();
+                this._CRMManager.ClearCancellationToken();
                 this.Close();
             }
         }
@@ -313,7 +313,7 @@ namespace SOLRINEX.VeldaTro
                 // Loading has finished by this point, so the token is disposed without being
                 // cancelled.
                 cancellationTokenSource.Dispose();
-                this._CRMManager.ClearCancellationToten();
+                this._CRMManager.ClearCancellationToken();
                 this.Close();
             }
             catch (Exception ex)
@@ -327,7 +327,7 @@ namespace SOLRINEX.VeldaTro
         {           
             cancellationTokenSource.Cancel();
             cancellationTokenSource.Dispose();
-            this._CRMManager.ClearCancellationToten();
+            this._CRMManager.ClearCancellationToken();
             this.Close();
         }
 

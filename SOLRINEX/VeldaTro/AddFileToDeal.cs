@@ -54,7 +54,7 @@ namespace SOLRINEX.VeldaTro
         private void btnClose_Click(object sender, EventArgs e)
         {
             cancellationTokenSource.Dispose();
-            _CRMManager.ClearCancellationToten();
+            _CRMManager.ClearCancellationToken();
             Close();
         }
     }

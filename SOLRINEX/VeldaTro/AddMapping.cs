@@ -324,7 +324,7 @@ namespace SOLRINEX.VeldaTro
                 SelleTo.MessageController.ShowMessage(this, "Unexpected Error (4001): " + ex.Message, "");
                 cancellationTokenSource.Cancel();
                 cancellationTokenSource.Dispose();
-                _CRMManager.ClearCancellationToten();
+                _CRMManager.ClearCancellationToken();
                 this.Close();
             }
         }
@@ -482,7 +482,7 @@ namespace SOLRINEX.VeldaTro
                 // It is cancelled and disposed before closing, and the manager's copy is cleared.
                 cancellationTokenSource.Cancel();
                 cancellationTokenSource.Dispose();
-                _CRMManager.ClearCancellationToten();
+                _CRMManager.ClearCancellationToken();
                 this.Close();
             }
             catch (Exception ex)
@@ -509,7 +509,7 @@ namespace SOLRINEX.VeldaTro
         {
             cancellationTokenSource.Cancel();
             cancellationTokenSource.Dispose();
-            _CRMManager.ClearCancellationToten();
+            _CRMManager.ClearCancellationToken();
             this.Close();
         }
 

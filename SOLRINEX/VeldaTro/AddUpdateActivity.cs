@@ -278,7 +278,7 @@ namespace SOLRINEX.VeldaTro
                 // The static source is disposed here; the next dialog's constructor creates a
                 // fresh one.
                 cancellationTokenSource.Dispose();
-                _crmManager.ClearCancellationToten();
+                _crmManager.ClearCancellationToken();
 
                 MyParent.Enabled = true;
 
@@ -295,7 +295,7 @@ namespace SOLRINEX.VeldaTro
                 // cancellation.
                 cancellationTokenSource.Cancel();
                 cancellationTokenSource.Dispose();
-                _crmManager.ClearCancellationToten();
+                _crmManager.ClearCancellationToken();
                 Close();
             }
         }
@@ -428,7 +428,7 @@ namespace SOLRINEX.VeldaTro
                 MessageController.ShowMessage(this, $"Unexpected Error(2028): {p.Message}", SystemIcons.Error, _ProductName);
                 cancellationTokenSource.Cancel();
                 cancellationTokenSource.Dispose();
-                _crmManager.ClearCancellationToten();
+                _crmManager.ClearCancellationToken();
                 Close();
             }
         }
@@ -439,7 +439,7 @@ namespace SOLRINEX.VeldaTro
 
             cancellationTokenSource.Dispose();
 
-            _crmManager.ClearCancellationToten();
+            _crmManager.ClearCancellationToken();
 
             MyParent.Enabled = true;
 

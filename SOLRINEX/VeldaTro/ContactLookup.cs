@@ -326,7 +326,7 @@ namespace SOLRINEX.VeldaTro
             // OperationCanceledException is caught and ignored.
             cancellationTokenSource.Cancel();
             cancellationTokenSource.Dispose();
-            _crmManager.ClearCancellationToten();
+            _crmManager.ClearCancellationToken();
             Close();
         }
 

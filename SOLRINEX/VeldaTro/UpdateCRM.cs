@@ -294,7 +294,7 @@ namespace SOLRINEX.VeldaTro
             // loaders catch it and return false.
             cancellationTokenSource.Cancel();
             cancellationTokenSource.Dispose();
-            _crmManager.ClearCancellationToten();
+            _crmManager.ClearCancellationToken();
             Close();
         }
 
@@ -1129,7 +1129,7 @@ namespace SOLRINEX.VeldaTro
                 Close();
                 if (_crmManager.RestAPI)
                 {
-                    _crmManager.ClearCancellationToten();
+                    _crmManager.ClearCancellationToken();
                     cancellationTokenSource.Dispose();
 
                 }
@@ -1141,7 +1141,7 @@ namespace SOLRINEX.VeldaTro
                 // Any failure cancels outstanding requests and disposes the shared token, so the
                 // form is closed rather than reused.
                 cancellationTokenSource.Cancel();
-                _crmManager.ClearCancellationToten();
+                _crmManager.ClearCancellationToken();
                 cancellationTokenSource.Dispose();
                 if (_UserSettings.EventViewerEnabled)
                     SOLRINEXFunctions.WriteToEventLog("VeldaTro", ex.ToString(), EventLogEntryType.Error, 2031);
