@@ -381,7 +381,7 @@ namespace SOLRINEX.CRMManager
             {
                 body["expected_close_date"] = ((DateTime)deal.ExpectedCloseDate).ToString("yyyy-MM-dd", _Invariant);
             }
-            if (deal.Probability != null && deal.ProbablityChange)
+            if (deal.Probability != null && deal.ProbabilityChange)
             {
                 body["probability"] = deal.Probability;
             }

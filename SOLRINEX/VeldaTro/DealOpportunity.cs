@@ -22,7 +22,7 @@ namespace SOLRINEX.VeldaTro
         public int ContactId { get; set; }
         public int UserId { get; set; }
         public bool PipelineChange { get; set; }
-        public bool ProbablityChange { get; set; }
+        public bool ProbabilityChange { get; set; }
         public int LostReasonId { get; set; }
         public string LostReason { get; set; }
         /// <summary>

@@ -996,7 +996,7 @@ namespace SOLRINEX.VeldaTro
                     deal.PipelineChange = _PipelineChanged;
                     // Sent as true only when probability is supported and the pipeline allows deal
                     // probability, matching the box's enabled state.
-                    deal.ProbablityChange = cmbProbability.Enabled;
+                    deal.ProbabilityChange = cmbProbability.Enabled;
                     if (_crmManager.RestAPI)
                         deal.UserId = await _crmManager.GetCurrentUser(cancellationTokenSource.Token);
                     else

@@ -129,7 +129,7 @@ namespace VeldaTro.Tests
                 Assert.Equal("acme+deal" + added.Id + "@pipedrivemail.com", added.cc_email);
                 Assert.Equal(new object[] { 20, 1, 1, DealOppStatus.open }, new object[] { added.Probability, added.ContactId, added.CompanyId, added.Status });
 
-                Assert.True(await crm.EditDealOpp(new DealOpportunity { Id = added.Id, Title = added.Title, PipelineId = 1, StageId = 2, Status = DealOppStatus.lost, Probability = 0, ProbablityChange = true, ExpectedCloseDate = new DateTime(2025, 10, 15), LostReason = "Went with a competitor" }, _none));
+                Assert.True(await crm.EditDealOpp(new DealOpportunity { Id = added.Id, Title = added.Title, PipelineId = 1, StageId = 2, Status = DealOppStatus.lost, Probability = 0, ProbabilityChange = true, ExpectedCloseDate = new DateTime(2025, 10, 15), LostReason = "Went with a competitor" }, _none));
                 var lost = await crm.GetDealOppById(added.Id, _none);
                 Assert.Equal(new object[] { DealOppStatus.lost, 0, new DateTime(2025, 10, 15), "Went with a competitor", 999.5m, "USD", 2 },
                     new object[] { lost.Status, lost.Probability, lost.ExpectedCloseDate, lost.LostReason, lost.Value, lost.Currency, lost.StageId });
