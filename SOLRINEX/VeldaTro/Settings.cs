@@ -15,7 +15,7 @@ namespace SOLRINEX.VeldaTro
     {
         private QuoteWerks.Application _QWApp;
         private string _ProductName;
-        private string _OrignalCRMName;
+        private string _OriginalCRMName;
         private string _OriginalAccount;
         private string _OriginalAccount2;
         private CRMManager.CRMManager _CRMManager;
@@ -82,7 +82,7 @@ namespace SOLRINEX.VeldaTro
         {
             // The originals are kept so later handlers can tell whether the CRM or account has
             // been changed.
-            cmbCRM.Text = _OrignalCRMName = _settings.CRMName;
+            cmbCRM.Text = _OriginalCRMName = _settings.CRMName;
             txtAccount.Text = _OriginalAccount = _settings.Account;
             if (cmbCRM.Text == "")
             {
@@ -246,7 +246,7 @@ namespace SOLRINEX.VeldaTro
                 }
             }
             _settings.Save();
-            if (_OrignalCRMName == cmbCRM.Text || _OrignalCRMName == "")
+            if (_OriginalCRMName == cmbCRM.Text || _OriginalCRMName == "")
             {
                 MessageController.ShowMessage(this,
                                               LocalResources.txtSettingsSaved,
@@ -293,7 +293,7 @@ namespace SOLRINEX.VeldaTro
             // meant only for a user pick.
             if (cmbCRM.Enabled)
             {
-                if (cmbCRM.Text != "" && cmbCRM.Text != _OrignalCRMName)
+                if (cmbCRM.Text != "" && cmbCRM.Text != _OriginalCRMName)
                 {
                     btnChangeCRM.Text = LocalResources.txtSave;
                     btnChangeCRM.Visible = true;
@@ -362,7 +362,7 @@ namespace SOLRINEX.VeldaTro
                 case "Save":
                     // A confirmation appears only when an existing CRM is being replaced.
                     // First-time setup, or re-saving the same CRM, goes straight through.
-                    if (_OrignalCRMName != "" && _OrignalCRMName != cmbCRM.Text)
+                    if (_OriginalCRMName != "" && _OriginalCRMName != cmbCRM.Text)
                     {
                         if (MessageController.ShowMessage(this,
                                             LocalResources.txtChangeCRMConfirmation1 + " "
@@ -374,7 +374,7 @@ namespace SOLRINEX.VeldaTro
                         {
                             // On Cancel the saved CRM and accounts are restored and the fields
                             // locked again, leaving the dialog as it was before Change.
-                            cmbCRM.Text = _OrignalCRMName;
+                            cmbCRM.Text = _OriginalCRMName;
                             txtAccount.Text = _OriginalAccount;
                             TxtAccount2.Text = _OriginalAccount2;
                             btnChangeCRM.Text = LocalResources.txtChange;
@@ -413,7 +413,7 @@ namespace SOLRINEX.VeldaTro
                     cmbCRM.Enabled = false;
                     btnSave.Enabled = true;
                     btnChangeCRM.Text = LocalResources.txtChange;
-                    cmbCRM.Text = _OrignalCRMName;
+                    cmbCRM.Text = _OriginalCRMName;
                     if (cmbCRM.Text == "Odoo")
                     {
                         TxtAccount2.Visible = true;
@@ -490,7 +490,7 @@ namespace SOLRINEX.VeldaTro
             }
             // Mapping, address groups, deal value and single-button options act on the CRM held in
             // settings. While another CRM is picked but not yet saved, they stay hidden.
-            if (_OrignalCRMName != cmbCRM.Text)
+            if (_OriginalCRMName != cmbCRM.Text)
             {
                 btnDataLinkMapping.Visible = false;
                 btnAddressGroups.Visible = false;
@@ -520,7 +520,7 @@ namespace SOLRINEX.VeldaTro
                 // With nothing changed this goes back to Change. Otherwise Cancel is offered so
                 // the edit can be reverted.
                 if (txtAccount.Text == _OriginalAccount
-                && cmbCRM.Text == _OrignalCRMName)
+                && cmbCRM.Text == _OriginalCRMName)
                 {
                     btnChangeCRM.Text = LocalResources.txtChange;
                 }
@@ -546,7 +546,7 @@ namespace SOLRINEX.VeldaTro
             else
             {
                 if (TxtAccount2.Text == _OriginalAccount2
-                && cmbCRM.Text == _OrignalCRMName)
+                && cmbCRM.Text == _OriginalCRMName)
                 {
                     btnChangeCRM.Text = LocalResources.txtChange;
                 }
