@@ -623,8 +623,8 @@ namespace SOLRINEX.VeldaTro
             {
                 string fullVersion = Assembly.GetEntryAssembly().GetName().Version.ToString();
                 string truncVersion = fullVersion.Substring(0,fullVersion.LastIndexOf('.'));
-                string URLDateString = truncVersion.Substring(0, truncVersion.LastIndexOf('.')).Replace(".", "-");
-                Process.Start(LocalResources.txtSettingsHelpURL + "?v=" + URLDateString);
+                string versionURLParameter = truncVersion.Substring(0, truncVersion.LastIndexOf('.')).Replace(".", "-");
+                Process.Start(LocalResources.txtSettingsHelpURL + "?v=" + versionURLParameter);
             }
         }
 
