@@ -134,11 +134,11 @@ namespace SOLRINEX.VeldaTro
                             cmbCompany.DisplayMember = "name";
                             _CompanyTab.Rows.Clear();
                             _CompanyTab.Clear();
-                            foreach (var Company in _CRMManager.GetCompanies())
+                            foreach (var company in _CRMManager.GetCompanies())
                             {
                                 DataRow toAdd = _CompanyTab.NewRow();
-                                toAdd["id"] = Company.CompanyId;
-                                toAdd["name"] = Company.Name;
+                                toAdd["id"] = company.CompanyId;
+                                toAdd["name"] = company.Name;
                                 _CompanyTab.Rows.Add(toAdd);
                             }
 
