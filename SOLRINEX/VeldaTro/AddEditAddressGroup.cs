@@ -17,7 +17,7 @@ namespace SOLRINEX.VeldaTro
         QuoteWerks.Application _QWApp;
         private IEnumerable<Field> _CRMFields;
         private DataTable _CRMFieldsTable;
-        private int _AddressGroupCount;
+        private int _HighestAddressGroupId;
         /// <summary>
         /// This placeholder is shown in every box and is also saved as both name and key of an
         /// unmapped field.
@@ -42,7 +42,7 @@ namespace SOLRINEX.VeldaTro
             _AddressGroups = addressGroups;
             // The highest Id is taken when the dialog opens and is the base of the new Id, so with
             // groups 2 and 3 left after deleting group 1 the new group gets Id 4.
-            _AddressGroupCount = addressGroups.AddressGroupTable.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Id"])).DefaultIfEmpty().Max();
+            _HighestAddressGroupId = addressGroups.AddressGroupTable.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Id"])).DefaultIfEmpty().Max();
 
             foreach (string entity in _CRMManager.Entities)
             {
@@ -291,7 +291,7 @@ namespace SOLRINEX.VeldaTro
                 { 
                     this.AddressGroup = new AddressGroup();
                     // The Id is the highest Id at open time plus one.
-                    this.AddressGroup.Id = _AddressGroupCount + 1;
+                    this.AddressGroup.Id = _HighestAddressGroupId + 1;
                     this.AddressGroup.AddressGroupName = this.txtAddressGroupName.Text;
                     this.AddressGroup.Entity = this.cmbEntity.Text;
                     this.AddressGroup.Address1 = new AddressField(this.cmbAddress1.Text, this.cmbAddress1.SelectedValue.ToString());

@@ -21,7 +21,7 @@ namespace SOLRINEX.VeldaTro
         private IEnumerable<Field> _CRMFields;
         private DataTable _QuoteWerksFields;
         private DataTable _CRMFieldsTable;
-        private int _MappingCount;
+        private int _HighestMappingId;
         //CancellationTokenSource for task cancellation
         private static CancellationTokenSource cancellationTokenSource;
         public Mapping mapping;
@@ -44,7 +44,7 @@ namespace SOLRINEX.VeldaTro
 
         UIManager uIManager = new UIManager("AddMapping");
        
-        public AddMapping(QuoteWerks.Application QWApp, CRMManager cRMManager, int MappingCount)
+        public AddMapping(QuoteWerks.Application QWApp, CRMManager cRMManager, int HighestMappingId)
         {
             InitializeComponent();
             cancellationTokenSource = new CancellationTokenSource();
@@ -54,7 +54,7 @@ namespace SOLRINEX.VeldaTro
             _QWApp = QWApp;
             _CRMManager = cRMManager;
             lblCRMField.Text = cRMManager.CRMName + " Field";
-            _MappingCount = MappingCount;
+            _HighestMappingId = HighestMappingId;
         }
 
 
@@ -459,7 +459,7 @@ namespace SOLRINEX.VeldaTro
             {
                 DataRow QuoteWerksSelected = _QuoteWerksFields.Select("QuoteWerksField ='" + mapping.QuoteWerksField + "'").FirstOrDefault();
                 // The new Id is one more than the highest Id passed to the constructor.
-                mapping.Id = _MappingCount + 1;
+                mapping.Id = _HighestMappingId + 1;
                 // The column is named QuoteWerksLabel. DataRow column lookup falls back to a
                 // case-insensitive match, so this spelling still resolves.
                 mapping.QuoteWerksLabel = QuoteWerksSelected.Field<String>("QuotewerksLabel");
