@@ -312,7 +312,7 @@ namespace SOLRINEX.VeldaTro
             cmbCRMFields.ValueMember = "CRMKey";
             cmbCRMFields.BindingContext = this.BindingContext;
             // A QuoteWerks field picked while loading can be added once its CRM fields are listed.
-            btnAdd.Enabled = cmbCRMFields.Enabled && SetAddButtonEnabled();
+            btnAdd.Enabled = cmbCRMFields.Enabled && BothFieldsSelected();
             lblLoading.Visible = false;
             cmbCRMFields.Visible = true;
             }catch(OperationCanceledException) when (cancellationTokenSource.IsCancellationRequested)
@@ -492,7 +492,7 @@ namespace SOLRINEX.VeldaTro
             }
         }
 
-        private bool SetAddButtonEnabled()
+        private bool BothFieldsSelected()
         {
             // Both SelectedValue reads always run because this uses &, not &&.
             if (cmbQuoteWerksFields.SelectedValue != null & cmbCRMFields.SelectedValue != null)
@@ -545,7 +545,7 @@ namespace SOLRINEX.VeldaTro
             if (cmbQuoteWerksFields.SelectedIndex != 0 && cmbQuoteWerksFields.Text != SelectText && cmbQuoteWerksFields.Text != "")
             {
                 cmbCRMFields.Enabled = true;
-                btnAdd.Enabled = SetAddButtonEnabled();
+                btnAdd.Enabled = BothFieldsSelected();
             }
             else
             {
