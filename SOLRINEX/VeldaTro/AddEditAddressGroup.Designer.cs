@@ -447,7 +447,7 @@ namespace SOLRINEX.VeldaTro
             this.Name = "AddEditAddressGroup";
             this.Text = "Add Address Group";
             this.HelpButtonClicked += new System.ComponentModel.CancelEventHandler(this.AddEditAddressGroup_HelpButtonClicked);
-            this.Shown += new System.EventHandler(this.AddAddressGroup_Shown);
+            this.Shown += new System.EventHandler(this.AddEditAddressGroup_Shown);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

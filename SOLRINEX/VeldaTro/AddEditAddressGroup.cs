@@ -92,7 +92,7 @@ namespace SOLRINEX.VeldaTro
             this.cmbEntity.Enabled = false;
         }
                 
-        private async void AddAddressGroup_Shown(object sender, EventArgs e)
+        private async void AddEditAddressGroup_Shown(object sender, EventArgs e)
         {          
             try
             {                

@@ -159,7 +159,7 @@ namespace SOLRINEX.VeldaTro
             }
         }
 
-        private void IntegrationSettings_SizeChanged(object sender, EventArgs e)
+        private void DataLinkMapping_SizeChanged(object sender, EventArgs e)
 		{
 			SetColumnWidths();
 		}
@@ -229,7 +229,7 @@ namespace SOLRINEX.VeldaTro
 			MinimizeBox = false;
 			Name = "DataLinkMapping";
 			HelpButtonClicked += new System.ComponentModel.CancelEventHandler(DataLinkMapping_HelpButtonClicked);
-			SizeChanged += new System.EventHandler(IntegrationSettings_SizeChanged);
+			SizeChanged += new System.EventHandler(DataLinkMapping_SizeChanged);
 			((System.ComponentModel.ISupportInitialize)(dgvDataLinkMapping)).EndInit();
 			ResumeLayout(false);
 			PerformLayout();

@@ -216,7 +216,7 @@ namespace SOLRINEX.VeldaTro
             this.Name = "UserSettingsForm";
             this.TopMost = true;
             this.HelpButtonClicked += new System.ComponentModel.CancelEventHandler(this.UserSettingsForm_HelpButtonClicked);
-            this.Load += new System.EventHandler(this.IntegrationUserSettings_Load);
+            this.Load += new System.EventHandler(this.UserSettingsForm_Load);
             this.gbDefaultSearch.ResumeLayout(false);
             this.gbDefaultSearch.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.nupDefaultTaskDays)).EndInit();

@@ -44,7 +44,7 @@ namespace SOLRINEX.VeldaTro
             this.Close();
         }
 
-        private void IntegrationUserSettings_Load(object sender, EventArgs e)
+        private void UserSettingsForm_Load(object sender, EventArgs e)
         {
             // This local shadows the field, so the form shows the values as stored at load time.
             UserSettings us = new UserSettings(_QWApp, _CRMManager.CRMName);
