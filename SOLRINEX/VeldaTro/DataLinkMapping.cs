@@ -77,7 +77,7 @@ namespace SOLRINEX.VeldaTro
 
 		private void btnSave_Click(object sender, EventArgs e)
 		{
-			bool flag = true;
+			bool saved = true;
 			try
 			{
 				// TopMost is restored only on failure, because on success the form closes.
@@ -87,10 +87,10 @@ namespace SOLRINEX.VeldaTro
 			catch
 			{
 				MessageController.ShowMessage(this, LocalResources.txtMappingsNotSaved, SystemIcons.Information, this._ProductName);
-				flag = false;
+				saved = false;
 				this.TopMost = true;
 			}
-			if (flag)
+			if (saved)
 			{
                 // DataLinkUpdated is true only between a change and a successful save.
                 this.DataLinkUpdated = false;
