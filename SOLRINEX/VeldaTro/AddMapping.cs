@@ -397,8 +397,8 @@ namespace SOLRINEX.VeldaTro
                 }
                 // The selected value must match a row in _QuoteWerksFields; otherwise
                 // QuoteWerksSelected is null and this cast throws.
-                qwType QWType = (qwType)QuoteWerksSelected["DataType"];
-                switch (QWType)
+                qwType dataType = (qwType)QuoteWerksSelected["DataType"];
+                switch (dataType)
                 {
                     case qwType.qwText:
                         selectFilter = selectFilter + _CRMManager.StringFilterText;
