@@ -434,8 +434,8 @@ namespace SOLRINEX.VeldaTro
                     if (int.TryParse(dh.SoldToCMOppRecID, out pipedriveDealId) && pipedriveDealId != 0)
                     {
                         string tmpFolderPath = System.IO.Path.GetTempPath();
-                        string prevFilePath;
-                        string[] tmpFilePath;
+                        string previewPattern;
+                        string[] previewFiles;
                         string documentType;
 
                         // VersionMajor must parse as a number, otherwise this throws and is
@@ -444,34 +444,34 @@ namespace SOLRINEX.VeldaTro
                         if (decimal.Parse(_QWApp.VersionMajor) >= 23)
                         {
                             //QWTemp file changes in Q23
-                            prevFilePath = "QWtmp_" + DateTime.Now.ToUniversalTime().ToString("yyyy-MM-ddTHH") + "*_Preview.pdf";
+                            previewPattern = "QWtmp_" + DateTime.Now.ToUniversalTime().ToString("yyyy-MM-ddTHH") + "*_Preview.pdf";
                             // The timestamp follows a fixed prefix, so a descending name sort puts
                             // the latest preview first.
-                            tmpFilePath = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), prevFilePath).OrderByDescending(c => c).ToArray();
-                            if (tmpFilePath.Length == 0)
+                            previewFiles = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), previewPattern).OrderByDescending(c => c).ToArray();
+                            if (previewFiles.Length == 0)
                             {
                                 // The previous hour is also tried, for a preview named just before
                                 // the hour changed. For example, a file stamped 09 that is looked
                                 // for at 10:00:05.
-                                prevFilePath = "QWtmp_" + DateTime.Now.AddHours(-1).ToUniversalTime().ToString("yyyy-MM-ddTHH") + "*_Preview.pdf";
-                                tmpFilePath = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), prevFilePath).OrderByDescending(c => c).ToArray();
+                                previewPattern = "QWtmp_" + DateTime.Now.AddHours(-1).ToUniversalTime().ToString("yyyy-MM-ddTHH") + "*_Preview.pdf";
+                                previewFiles = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), previewPattern).OrderByDescending(c => c).ToArray();
                             }
                         }
                         else
                         {
-                            prevFilePath = "QWtmp_" + DateTime.Now.ToString("yyyyMMdd") + "_" + DateTime.Now.ToString("HH") + "*_Preview.pdf";
-                            tmpFilePath = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), prevFilePath).OrderByDescending(c => c).ToArray();
-                            if (tmpFilePath.Length == 0)
+                            previewPattern = "QWtmp_" + DateTime.Now.ToString("yyyyMMdd") + "_" + DateTime.Now.ToString("HH") + "*_Preview.pdf";
+                            previewFiles = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), previewPattern).OrderByDescending(c => c).ToArray();
+                            if (previewFiles.Length == 0)
                             {
                                 DateTime previousHour = DateTime.Now.AddHours(-1);
-                                prevFilePath = "QWtmp_" + previousHour.ToString("yyyyMMdd") + "_" + previousHour.ToString("HH") + "*_Preview.pdf";
-                                tmpFilePath = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), prevFilePath).OrderByDescending(c => c).ToArray();
+                                previewPattern = "QWtmp_" + previousHour.ToString("yyyyMMdd") + "_" + previousHour.ToString("HH") + "*_Preview.pdf";
+                                previewFiles = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), previewPattern).OrderByDescending(c => c).ToArray();
                             }
                         }
 
                         // No match in either hour is reported as error 2035 and nothing is
                         // uploaded.
-                        if (tmpFilePath.Length == 0)
+                        if (previewFiles.Length == 0)
                         {
                             throw new Exception("temporary preview file not found");
                         }
@@ -502,7 +502,7 @@ namespace SOLRINEX.VeldaTro
                         string newPrevPath = System.IO.Path.GetTempPath() + "\\" + documentType.ToUpper() + "_" + dh.DocNo + ".pdf";
                         // Overwrite is on, so a later preview of the same document replaces the
                         // earlier copy.
-                        System.IO.File.Copy(tmpFilePath[0], newPrevPath, true);
+                        System.IO.File.Copy(previewFiles[0], newPrevPath, true);
 
                         AddFileToDeal addFileToDeal = new AddFileToDeal(this._QWApp, this._CRMManager, pipedriveDealId, newPrevPath, documentType);
                         SelleTo.QWWindowPosition qwwp = new SelleTo.QWWindowPosition(_QWApp, addFileToDeal);
