@@ -433,7 +433,6 @@ namespace SOLRINEX.VeldaTro
                     int pipedriveDealId = 0;
                     if (int.TryParse(dh.SoldToCMOppRecID, out pipedriveDealId) && pipedriveDealId != 0)
                     {
-                        string tmpFolderPath = System.IO.Path.GetTempPath();
                         string previewPattern;
                         string[] previewFiles;
                         string documentType;
