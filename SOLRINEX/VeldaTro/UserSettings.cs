@@ -157,7 +157,7 @@ namespace SOLRINEX.VeldaTro
                 QWHelpers.SetSettingsValue(xmlSettings, SettingsNode, "APIToken", APIToken);
                 // The enum is written by name, e.g. "Organization", which the reader's switch
                 // recognises.
-                QWHelpers.SetSettingsValue(xmlSettings, SettingsNode, "DefaultSearch", System.Convert.ToString((object)DefaultSearch));
+                QWHelpers.SetSettingsValue(xmlSettings, SettingsNode, "DefaultSearch", System.Convert.ToString(DefaultSearch));
                 QWHelpers.SetSettingsValue(xmlSettings, SettingsNode, "LastSearch", Enum.GetName(typeof(LookupType), LastSearch));
                 QWHelpers.SetSettingsValue(xmlSettings, SettingsNode, "DefaultTaskDays", DefaultTaskDays.ToString());
                 QWHelpers.SetSettingsValue(xmlSettings, SettingsNode, "DefaultCloseDateDays", DefaultCloseDateDays.ToString());
