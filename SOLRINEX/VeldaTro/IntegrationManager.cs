@@ -310,7 +310,7 @@ namespace SOLRINEX.VeldaTro
             }
             catch (Exception ex)
             {
-                if (uIManager.EventSourceOK && uIManager.EventSourceOK)
+                if (uIManager.EventSourceOK)
                 {
                     SOLRINEXFunctions.WriteToEventLog(this._ProductName, ex.ToString(), EventLogEntryType.Error, 2020);
                 }

@@ -637,7 +637,7 @@ namespace SOLRINEX.VeldaTro
         private void cmbCompany_SelectedIndexChanged(object sender,
                                           EventArgs e)
         {
-            btnChangeCRM.Text = btnChangeCRM.Text = LocalResources.txtSave;
+            btnChangeCRM.Text = LocalResources.txtSave;
             btnSave.Enabled = true;
         }
     }
