@@ -17,7 +17,7 @@ namespace SOLRINEX.VeldaTro
         QuoteWerks.Application _QWApp;
         private IEnumerable<Field> _CRMFields;
         private DataTable _CRMFieldsTable;
-        private int _AddressGroupCount;
+        private int _HighestAddressGroupId;
         /// <summary>
         /// This placeholder is shown in every box and is also saved as both name and key of an
         /// unmapped field.
@@ -42,7 +42,7 @@ namespace SOLRINEX.VeldaTro
             _AddressGroups = addressGroups;
             // The highest Id is taken when the dialog opens and is the base of the new Id, so with
             // groups 2 and 3 left after deleting group 1 the new group gets Id 4.
-            _AddressGroupCount = addressGroups.AddressGroupTable.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Id"])).DefaultIfEmpty().Max();
+            _HighestAddressGroupId = addressGroups.AddressGroupTable.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Id"])).DefaultIfEmpty().Max();
 
             foreach (string entity in _CRMManager.Entities)
             {
@@ -92,7 +92,7 @@ namespace SOLRINEX.VeldaTro
             this.cmbEntity.Enabled = false;
         }
                 
-        private async void AddAddressGroup_Shown(object sender, EventArgs e)
+        private async void AddEditAddressGroup_Shown(object sender, EventArgs e)
         {          
             try
             {                
@@ -173,7 +173,7 @@ namespace SOLRINEX.VeldaTro
                 // then the dialog closes.
                 cancellationTokenSource.Cancel();
                 cancellationTokenSource.Dispose();
-                this._CRMManager.ClearCancellationToten();
+                this._CRMManager.ClearCancellationToken();
                 this.Close();
             }
         }
@@ -291,7 +291,7 @@ namespace SOLRINEX.VeldaTro
                 { 
                     this.AddressGroup = new AddressGroup();
                     // The Id is the highest Id at open time plus one.
-                    this.AddressGroup.Id = _AddressGroupCount + 1;
+                    this.AddressGroup.Id = _HighestAddressGroupId + 1;
                     this.AddressGroup.AddressGroupName = this.txtAddressGroupName.Text;
                     this.AddressGroup.Entity = this.cmbEntity.Text;
                     this.AddressGroup.Address1 = new AddressField(this.cmbAddress1.Text, this.cmbAddress1.SelectedValue.ToString());
@@ -313,7 +313,7 @@ namespace SOLRINEX.VeldaTro
                 // Loading has finished by this point, so the token is disposed without being
                 // cancelled.
                 cancellationTokenSource.Dispose();
-                this._CRMManager.ClearCancellationToten();
+                this._CRMManager.ClearCancellationToken();
                 this.Close();
             }
             catch (Exception ex)
@@ -327,7 +327,7 @@ namespace SOLRINEX.VeldaTro
         {           
             cancellationTokenSource.Cancel();
             cancellationTokenSource.Dispose();
-            this._CRMManager.ClearCancellationToten();
+            this._CRMManager.ClearCancellationToken();
             this.Close();
         }
 

@@ -21,7 +21,7 @@ namespace SOLRINEX.VeldaTro
         private IEnumerable<Field> _CRMFields;
         private DataTable _QuoteWerksFields;
         private DataTable _CRMFieldsTable;
-        private int _MappingCount;
+        private int _HighestMappingId;
         //CancellationTokenSource for task cancellation
         private static CancellationTokenSource cancellationTokenSource;
         public Mapping mapping;
@@ -44,7 +44,7 @@ namespace SOLRINEX.VeldaTro
 
         UIManager uIManager = new UIManager("AddMapping");
        
-        public AddMapping(QuoteWerks.Application QWApp, CRMManager cRMManager, int MappingCount)
+        public AddMapping(QuoteWerks.Application QWApp, CRMManager cRMManager, int HighestMappingId)
         {
             InitializeComponent();
             cancellationTokenSource = new CancellationTokenSource();
@@ -54,7 +54,7 @@ namespace SOLRINEX.VeldaTro
             _QWApp = QWApp;
             _CRMManager = cRMManager;
             lblCRMField.Text = cRMManager.CRMName + " Field";
-            _MappingCount = MappingCount;
+            _HighestMappingId = HighestMappingId;
         }
 
 
@@ -312,7 +312,7 @@ namespace SOLRINEX.VeldaTro
             cmbCRMFields.ValueMember = "CRMKey";
             cmbCRMFields.BindingContext = this.BindingContext;
             // A QuoteWerks field picked while loading can be added once its CRM fields are listed.
-            btnAdd.Enabled = cmbCRMFields.Enabled && SetAddButtonEnabled();
+            btnAdd.Enabled = cmbCRMFields.Enabled && BothFieldsSelected();
             lblLoading.Visible = false;
             cmbCRMFields.Visible = true;
             }catch(OperationCanceledException) when (cancellationTokenSource.IsCancellationRequested)
@@ -324,7 +324,7 @@ namespace SOLRINEX.VeldaTro
                 SelleTo.MessageController.ShowMessage(this, "Unexpected Error (4001): " + ex.Message, "");
                 cancellationTokenSource.Cancel();
                 cancellationTokenSource.Dispose();
-                _CRMManager.ClearCancellationToten();
+                _CRMManager.ClearCancellationToken();
                 this.Close();
             }
         }
@@ -397,8 +397,8 @@ namespace SOLRINEX.VeldaTro
                 }
                 // The selected value must match a row in _QuoteWerksFields; otherwise
                 // QuoteWerksSelected is null and this cast throws.
-                qwType QWType = (qwType)QuoteWerksSelected["DataType"];
-                switch (QWType)
+                qwType dataType = (qwType)QuoteWerksSelected["DataType"];
+                switch (dataType)
                 {
                     case qwType.qwText:
                         selectFilter = selectFilter + _CRMManager.StringFilterText;
@@ -459,7 +459,7 @@ namespace SOLRINEX.VeldaTro
             {
                 DataRow QuoteWerksSelected = _QuoteWerksFields.Select("QuoteWerksField ='" + mapping.QuoteWerksField + "'").FirstOrDefault();
                 // The new Id is one more than the highest Id passed to the constructor.
-                mapping.Id = _MappingCount + 1;
+                mapping.Id = _HighestMappingId + 1;
                 // The column is named QuoteWerksLabel. DataRow column lookup falls back to a
                 // case-insensitive match, so this spelling still resolves.
                 mapping.QuoteWerksLabel = QuoteWerksSelected.Field<String>("QuotewerksLabel");
@@ -482,7 +482,7 @@ namespace SOLRINEX.VeldaTro
                 // It is cancelled and disposed before closing, and the manager's copy is cleared.
                 cancellationTokenSource.Cancel();
                 cancellationTokenSource.Dispose();
-                _CRMManager.ClearCancellationToten();
+                _CRMManager.ClearCancellationToken();
                 this.Close();
             }
             catch (Exception ex)
@@ -492,7 +492,7 @@ namespace SOLRINEX.VeldaTro
             }
         }
 
-        private bool SetAddButtonEnabled()
+        private bool BothFieldsSelected()
         {
             // Both SelectedValue reads always run because this uses &, not &&.
             if (cmbQuoteWerksFields.SelectedValue != null & cmbCRMFields.SelectedValue != null)
@@ -509,7 +509,7 @@ namespace SOLRINEX.VeldaTro
         {
             cancellationTokenSource.Cancel();
             cancellationTokenSource.Dispose();
-            _CRMManager.ClearCancellationToten();
+            _CRMManager.ClearCancellationToken();
             this.Close();
         }
 
@@ -545,7 +545,7 @@ namespace SOLRINEX.VeldaTro
             if (cmbQuoteWerksFields.SelectedIndex != 0 && cmbQuoteWerksFields.Text != SelectText && cmbQuoteWerksFields.Text != "")
             {
                 cmbCRMFields.Enabled = true;
-                btnAdd.Enabled = SetAddButtonEnabled();
+                btnAdd.Enabled = BothFieldsSelected();
             }
             else
             {

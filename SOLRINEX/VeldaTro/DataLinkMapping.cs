@@ -77,7 +77,7 @@ namespace SOLRINEX.VeldaTro
 
 		private void btnSave_Click(object sender, EventArgs e)
 		{
-			bool flag = true;
+			bool saved = true;
 			try
 			{
 				// TopMost is restored only on failure, because on success the form closes.
@@ -87,10 +87,10 @@ namespace SOLRINEX.VeldaTro
 			catch
 			{
 				MessageController.ShowMessage(this, LocalResources.txtMappingsNotSaved, SystemIcons.Information, this._ProductName);
-				flag = false;
+				saved = false;
 				this.TopMost = true;
 			}
-			if (flag)
+			if (saved)
 			{
                 // DataLinkUpdated is true only between a change and a successful save.
                 this.DataLinkUpdated = false;
@@ -159,7 +159,7 @@ namespace SOLRINEX.VeldaTro
             }
         }
 
-        private void IntegrationSettings_SizeChanged(object sender, EventArgs e)
+        private void DataLinkMapping_SizeChanged(object sender, EventArgs e)
 		{
 			SetColumnWidths();
 		}
@@ -229,7 +229,7 @@ namespace SOLRINEX.VeldaTro
 			MinimizeBox = false;
 			Name = "DataLinkMapping";
 			HelpButtonClicked += new System.ComponentModel.CancelEventHandler(DataLinkMapping_HelpButtonClicked);
-			SizeChanged += new System.EventHandler(IntegrationSettings_SizeChanged);
+			SizeChanged += new System.EventHandler(DataLinkMapping_SizeChanged);
 			((System.ComponentModel.ISupportInitialize)(dgvDataLinkMapping)).EndInit();
 			ResumeLayout(false);
 			PerformLayout();
