@@ -134,7 +134,7 @@ namespace VeldaTro.Tests
                         Control<ComboBox>(f, "cmbCRMFields").SelectedValue = DealPONumber;
                         Click(f, "btnAdd");
                     }),
-                    When<DataLinkMapping>(f => Control<Button>(f, "btnSave").Enabled && Application.OpenForms.OfType<AddMapping>().Count() == 0, f => Click(f, "btnSave")),
+                    When<DataLinkMapping>(f => Control<DataGridView>(f, "dgvDataLinkMapping").RowCount == 2, f => Click(f, "btnSave")),
                     Message(seen),
                     When<Settings>(f => Application.OpenForms.OfType<DataLinkMapping>().Count() == 0, f => Click(f, "btnCancel")));
 
